@@ -1,4 +1,3 @@
-using PELTEZALib;
 
 namespace Pelteza.Helper
 {

@@ -221,6 +221,12 @@ namespace Pelteza.Helper {
             }
         }
         
+        internal static string PASSWORD_ERROR {
+            get {
+                return ResourceManager.GetString("PASSWORD_ERROR", resourceCulture);
+            }
+        }
+        
         internal static string PASSWORD_LABEL {
             get {
                 return ResourceManager.GetString("PASSWORD_LABEL", resourceCulture);

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using PELTEZALib;
 
 namespace Pelteza.Helper
 {

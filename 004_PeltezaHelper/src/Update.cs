@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 
-using PELTEZALib;
 
 namespace Pelteza.Helper
 {

@@ -289,9 +289,9 @@ namespace Pelteza.Certificates.Helper
                 {
                     try
                     {
-                        cert = new X509Certificate2();
-                        cert.Import(fileName, pass, X509KeyStorageFlags.Exportable);
-                        TcryptMessages.SendLogMessage(Log.LOGMSG.INFOR, string.Format(Certificates.Helper.Resources.LOG_INFO_IMPORT_PERSONAL, GetCertificateOwnerName(cert), cert.SerialNumber, fileName));
+                        // The constructor, since Mono's certificates are immutable and Import throws.
+                        cert = new X509Certificate2(fileName, pass, X509KeyStorageFlags.Exportable);
+                        TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Certificates.Helper.Resources.LOG_INFO_IMPORT_PERSONAL, GetCertificateOwnerName(cert), cert.SerialNumber, fileName));
                     }
                     catch (Exception ex)
                     {
@@ -306,9 +306,8 @@ namespace Pelteza.Certificates.Helper
                 // returns null instead of throwing.
                 try
                 {
-                    cert = new X509Certificate2();
-                    cert.Import(fileName);
-                    TcryptMessages.SendLogMessage(Log.LOGMSG.INFOR, string.Format(Certificates.Helper.Resources.LOG_INFO_IMPORT_OTHER, GetCertificateOwnerName(cert), cert.SerialNumber, fileName));
+                    cert = new X509Certificate2(fileName);
+                    TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Certificates.Helper.Resources.LOG_INFO_IMPORT_OTHER, GetCertificateOwnerName(cert), cert.SerialNumber, fileName));
                 }
                 catch (Exception ex)
                 {
@@ -631,7 +630,7 @@ namespace Pelteza.Certificates.Helper
                 {
                     // The downloaded file is not removed after import and stays in the temp
                     // folder.
-                    TcryptMessages.SendLogMessage(Log.LOGMSG.INFOR, Certificates.Helper.Resources.LOG_INFO_DOWNLOAD + url.ToString());
+                    TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, Certificates.Helper.Resources.LOG_INFO_DOWNLOAD + url.ToString());
                     return CertificateImportFromFile(fullFileName);
                 }
                 else
@@ -669,7 +668,7 @@ namespace Pelteza.Certificates.Helper
             string s_To = "";
             string s_Content = "";
             // create new MAPI
-            MAPI mapiOut = new MAPI();
+            Pelteza.MAPI.Helper.MAPI mapiOut = new Pelteza.MAPI.Helper.MAPI();
 
             // add content
             s_Content = Certificates.Helper.Resources.SendCertificates;
@@ -707,7 +706,7 @@ namespace Pelteza.Certificates.Helper
                         // Each attachment is logged as sent before SendMailPopup runs.
                         mapiOut.AddAttachment(fullfilename);
                         // SendLog
-                        TcryptMessages.SendLogMessage(Log.LOGMSG.INFOR, string.Format(Certificates.Helper.Resources.LOG_INFO_EMAIL, name, item.SerialNumber, s_To));
+                        TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Certificates.Helper.Resources.LOG_INFO_EMAIL, name, item.SerialNumber, s_To));
                     }
                     
                 }

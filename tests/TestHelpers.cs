@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Pelteza.Helper;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Pelteza.Tests
+{
+	/// <summary>
+	/// Test certificates, the mail outbox and answers for the modal dialogs the code opens.
+	/// </summary>
+	internal static class TestHelpers
+	{
+		public static readonly string Dir = Path.Combine(Path.GetTempPath(), "pelteza-tests-" + Guid.NewGuid().ToString("N"));
+		public static readonly string Outbox = Path.Combine(Dir, "outbox");
+		public const string PfxPassword = "secret";
+
+		/// <summary>
+		/// Errors shown through UserMessage since the last Clear.
+		/// </summary>
+		public static readonly List<string> Errors = new List<string>();
+
+		static TestHelpers()
+		{
+			Directory.CreateDirectory(Outbox);
+			Environment.SetEnvironmentVariable("MAPI_OUTBOX", Outbox);
+			TcryptMessages.LogMessage += (type, message) => { if (type == Log.LOGMSG.ERROR) Errors.Add(message); };
+		}
+
+		/// <summary>
+		/// Makes a new self-signed certificate with openssl; returns the paths of its .pfx
+		/// (password "secret") and .cer files.
+		/// </summary>
+		public static (string Pfx, string Cer) MakeCertificate(string name, string email)
+		{
+			string file = Path.Combine(Dir, Guid.NewGuid().ToString("N"));
+			Run("req -x509 -newkey rsa:2048 -nodes -keyout " + file + ".key -out " + file + ".crt -days 365 -subj \"/CN=" + name + "/emailAddress=" + email + "/O=Org/C=US\"");
+			Run("pkcs12 -export -inkey " + file + ".key -in " + file + ".crt -out " + file + ".pfx -passout pass:" + PfxPassword + " -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
+			Run("x509 -in " + file + ".crt -outform der -out " + file + ".cer");
+			return (file + ".pfx", file + ".cer");
+		}
+
+		private static void Run(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("openssl", arguments) { UseShellExecute = false, RedirectStandardError = true };
+			using (Process process = Process.Start(info))
+			{
+				process.StandardError.ReadToEnd();
+				process.WaitForExit();
+				Assert.Equal(0, process.ExitCode);
+			}
+		}
+
+		/// <summary>
+		/// Runs action while a timer answers the dialogs it opens: each password dialog gets the
+		/// next entry in both fields and OK (null: Cancel); message boxes and file dialogs are
+		/// closed.
+		/// </summary>
+		public static T Answer<T>(Func<T> action, string[] entries = null)
+		{
+			Queue<string> queue = new Queue<string>(entries ?? new string[0]);
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += (sender, e) =>
+			{
+				List<Form> forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+				// A message box is closed first; the dialog under it is answered on a later tick.
+				List<Form> boxes = forms.Where(f => f.GetType().Name == "MessageBoxForm").ToList();
+				boxes.ForEach(f => f.Close());
+				if (boxes.Count > 0)
+					return;
+				foreach (passwordForm form in forms.OfType<passwordForm>())
+				{
+					if (queue.Count == 0)
+						return;
+					string entry = queue.Dequeue();
+					if (entry == null)
+					{
+						form.DialogResult = DialogResult.Cancel;
+						continue;
+					}
+					foreach (string field in new[] { "tbPassword", "tbConfirm" })
+						foreach (Control control in form.Controls.Find(field, true))
+							control.Text = entry;
+					Button ok = (Button)form.Controls.Find("btOK", true)[0];
+					// Posted, so that a message box the click opens does not block this timer.
+					form.BeginInvoke(new Action(ok.PerformClick));
+				}
+			};
+			timer.Start();
+			try
+			{
+				return action();
+			}
+			finally
+			{
+				timer.Stop();
+				timer.Dispose();
+			}
+		}
+
+		public static void Answer(Action action, string[] entries = null)
+		{
+			Answer<object>(() => { action(); return null; }, entries);
+		}
+
+		/// <summary>
+		/// The messages in the outbox, newest last; the outbox is emptied.
+		/// </summary>
+		public static string[] TakeMail()
+		{
+			string[] files = Directory.GetFiles(Outbox).OrderBy(File.GetLastWriteTimeUtc).ThenBy(f => f).ToArray();
+			string[] mails = files.Select(File.ReadAllText).ToArray();
+			foreach (string file in files)
+				File.Delete(file);
+			return mails;
+		}
+	}
+}
