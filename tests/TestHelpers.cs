@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
+using Pelteza.Certificates.Helper;
 using Pelteza.Helper;
 using Xunit;
 
@@ -43,6 +45,16 @@ namespace Pelteza.Tests
 			Run("pkcs12 -export -inkey " + file + ".key -in " + file + ".crt -out " + file + ".pfx -passout pass:" + PfxPassword + " -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
 			Run("x509 -in " + file + ".crt -outform der -out " + file + ".cer");
 			return (file + ".pfx", file + ".cer");
+		}
+
+		/// <summary>
+		/// A new certificate with its private key, saved in the personal store.
+		/// </summary>
+		public static X509Certificate2 MakePersonal(string name, string email)
+		{
+			X509Certificate2 certificate = new X509Certificate2(MakeCertificate(name, email).Pfx, PfxPassword, X509KeyStorageFlags.Exportable);
+			StoreHelper.StoreSaveCertificateInPersonal(certificate);
+			return certificate;
 		}
 
 		private static void Run(string arguments)
