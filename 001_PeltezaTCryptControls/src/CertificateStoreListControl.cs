@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
 
 using Pelteza.Helper;
-using Pelteza.Helper.Store;
+using static Pelteza.Helper.Store;
 using Pelteza.Certificates.Helper;
 
 #endregion
@@ -124,7 +124,7 @@ namespace Pelteza.TCrypt.Controls
 			{
 				try
 				{
-					if (StoreType == STORETYPE.LOCAL_STORE)
+					if (StoreType == STORETYPE.MACHINE)
                     {
                         PersonalCertificate = StoreHelper.StoreGetBySerial(new X509Store(StoreName.My, StoreLocation.LocalMachine), lwPersonal.SelectedItems[0].SubItems[2].Text);
                     }
@@ -157,7 +157,7 @@ namespace Pelteza.TCrypt.Controls
 					
 					try
 					{
-						if (StoreType == STORETYPE.LOCAL_STORE)
+						if (StoreType == STORETYPE.MACHINE)
                         {
                             OtherPeopleCertificates.Add(StoreHelper.StoreGetBySerial(new X509Store(StoreName.AddressBook, StoreLocation.LocalMachine), sSerial));
                         }
@@ -486,7 +486,7 @@ namespace Pelteza.TCrypt.Controls
 		{
 			StoreType = storeType;
             // Refresh view
-			if(StoreType == STORETYPE.LOCAL_STORE)
+			if(StoreType == STORETYPE.MACHINE)
             {
                 // The status shows the store location's enum name, "LocalMachine" or
                 // "CurrentUser".
@@ -517,7 +517,7 @@ namespace Pelteza.TCrypt.Controls
 			{
 				X509Certificate2Collection certs = new X509Certificate2Collection();						
 				// Refresh personal store
-				if(StoreType == STORETYPE.LOCAL_STORE)
+				if(StoreType == STORETYPE.MACHINE)
 				{				
 					certs = StoreHelper.StoreGetCertificates(new X509Store(StoreName.My, StoreLocation.LocalMachine));
 				}
@@ -545,7 +545,7 @@ namespace Pelteza.TCrypt.Controls
 				
 				X509Certificate2Collection certsStore = new X509Certificate2Collection();						
 				// Refresh other people store
-				if(StoreType == STORETYPE.LOCAL_STORE)
+				if(StoreType == STORETYPE.MACHINE)
 				{				
 					certsStore = StoreHelper.StoreGetCertificates(new X509Store(StoreName.AddressBook, StoreLocation.LocalMachine));
 				}
@@ -588,7 +588,7 @@ namespace Pelteza.TCrypt.Controls
 				{					
 					sSerial = lwPersonal.SelectedItems[0].SubItems[2].Text;
 					
-					if(StoreType == STORETYPE.LOCAL_STORE)
+					if(StoreType == STORETYPE.MACHINE)
                     {
                         cert = StoreHelper.StoreGetBySerial(new X509Store(StoreName.My, StoreLocation.LocalMachine), sSerial);
                     }
@@ -608,7 +608,7 @@ namespace Pelteza.TCrypt.Controls
 				{					
 					sSerial = lwOther.SelectedItems[0].SubItems[2].Text;
 
-					if(StoreType == STORETYPE.LOCAL_STORE)
+					if(StoreType == STORETYPE.MACHINE)
                     {
                         cert = StoreHelper.StoreGetBySerial(new X509Store(StoreName.AddressBook, StoreLocation.LocalMachine), sSerial);
                     }

@@ -13,7 +13,6 @@ using System.Security.Cryptography.X509Certificates;
 using Pelteza.Helper;
 using Pelteza.Common;
 using Pelteza.MAPI.Helper;
-using Pelteza.Helper.User;
 using Pelteza.Cryptography;
 using Pelteza.Certificates.Helper;
 using Pelteza.TCrypt.Controls.Properties;
@@ -51,7 +50,7 @@ namespace Pelteza.TCrypt.Controls
 		private Regex regex;
 		private Match match;
 		private bool _ignoreChange;
-		private DRAGDROP.DRAGTYPE _dragType = DRAGDROP.DRAGTYPE.USER;
+		private DRAGDROP.DRAGTYPE _dragType = DRAGDROP.DRAGTYPE.UNKNOWN;
 		private string _recipientsEmails = "";
 		private string _plaintext = "";
 		private string _ciphertext = "";
@@ -265,7 +264,7 @@ namespace Pelteza.TCrypt.Controls
 		{
 			if (!String.IsNullOrEmpty(_signature))
 			{
-				_contentType = Objects.TYPE.SIGN;
+				_contentType = Objects.TYPE.SIGNATURE;
 				InitControl(_textState.ViewMenu);
 			}
 		}
@@ -274,7 +273,7 @@ namespace Pelteza.TCrypt.Controls
 		{
 			if (!String.IsNullOrEmpty(_sessionKeys))
 			{
-				_contentType = Objects.TYPE.ENCRYPTED_KEY;
+				_contentType = Objects.TYPE.ENKEYS;
 				InitControl(_textState.ViewMenu);
 			}
 		}
@@ -303,16 +302,16 @@ namespace Pelteza.TCrypt.Controls
 					switch (_contentType)
 					{
 						case Objects.TYPE.PLAIN:
-							_dragType = DRAGDROP.DRAGTYPE.PLAIN;
+							_dragType = DRAGDROP.DRAGTYPE.PLAINTEXT;
 							break;
 						case Objects.TYPE.CIPHER:
-							_dragType = DRAGDROP.DRAGTYPE.CIPHER;
+							_dragType = DRAGDROP.DRAGTYPE.CIPHERTEXT;
 							break;
-						case Objects.TYPE.SIGN:
+						case Objects.TYPE.SIGNATURE:
 							_dragType = DRAGDROP.DRAGTYPE.SIGNATURE;
 							break;
-						case Objects.TYPE.ENCRYPTED_KEY:
-							_dragType = DRAGDROP.DRAGTYPE.SESSION_KEY;
+						case Objects.TYPE.ENKEYS:
+							_dragType = DRAGDROP.DRAGTYPE.SESSIONKEYS;
 							break;
 						case Objects.TYPE.CERTIFICATE:
 							_dragType = DRAGDROP.DRAGTYPE.CERTIFICATE;
@@ -328,12 +327,12 @@ namespace Pelteza.TCrypt.Controls
 
 		private void tbText_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
-			// Text takes precedence over files. Only a pure file drop sets TEXT_FILE.
+			// Text takes precedence over files. Only a pure file drop sets TEXTFILE.
 			if (e.Data.GetDataPresent(DataFormats.Text))
 				e.Effect = DragDropEffects.Copy;
 			else if (e.Data.GetDataPresent(DataFormats.FileDrop))
 			{
-				_dragType = DRAGDROP.DRAGTYPE.TEXT_FILE;
+				_dragType = DRAGDROP.DRAGTYPE.TEXTFILE;
 				e.Effect = DragDropEffects.Copy;
 			}
 			else
@@ -346,21 +345,21 @@ namespace Pelteza.TCrypt.Controls
 			{
 				switch (_dragType)
 				{
-					case DRAGDROP.DRAGTYPE.PLAIN:
+					case DRAGDROP.DRAGTYPE.PLAINTEXT:
 						_plaintext = e.Data.GetData(DataFormats.Text).ToString();
 						_contentType = Objects.TYPE.PLAIN;
 						break;
-					case DRAGDROP.DRAGTYPE.CIPHER:
+					case DRAGDROP.DRAGTYPE.CIPHERTEXT:
 						_ciphertext = e.Data.GetData(DataFormats.Text).ToString();
 						_contentType = Objects.TYPE.CIPHER;
 						break;
 					case DRAGDROP.DRAGTYPE.SIGNATURE:
 						_signature = e.Data.GetData(DataFormats.Text).ToString();
-						_contentType = Objects.TYPE.SIGN;
+						_contentType = Objects.TYPE.SIGNATURE;
 						break;
-					case DRAGDROP.DRAGTYPE.SESSION_KEY:
+					case DRAGDROP.DRAGTYPE.SESSIONKEYS:
 						_sessionKeys = e.Data.GetData(DataFormats.Text).ToString();
-						_contentType = Objects.TYPE.ENCRYPTED_KEY;
+						_contentType = Objects.TYPE.ENKEYS;
 						break;
 					case DRAGDROP.DRAGTYPE.CERTIFICATE:
 						_certificate = e.Data.GetData(DataFormats.Text).ToString();
@@ -368,7 +367,7 @@ namespace Pelteza.TCrypt.Controls
 						// Dropping a certificate also sends it for import, as pasting one does.
 						TcryptMessages.SendCertificateImportMessage(_certificate);
 						break;
-					case DRAGDROP.DRAGTYPE.TEXT_FILE:
+					case DRAGDROP.DRAGTYPE.TEXTFILE:
 						string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
 						// Only the first dropped file is read.
 						string file = files[0]; // Only one file...
@@ -402,7 +401,7 @@ namespace Pelteza.TCrypt.Controls
 						_contentType = Objects.TYPE.PLAIN;
 
 						break;
-					case DRAGDROP.DRAGTYPE.USER:
+					case DRAGDROP.DRAGTYPE.UNKNOWN:
 						string text = e.Data.GetData(DataFormats.Text).ToString();
 						GetContentAndView(text);
 						break;
@@ -439,7 +438,7 @@ namespace Pelteza.TCrypt.Controls
 				// drag replaces the plaintext. In every case the view then returns to PLAIN.
 				switch (_dragType)
 				{
-					case DRAGDROP.DRAGTYPE.CIPHER:
+					case DRAGDROP.DRAGTYPE.CIPHERTEXT:
 						_ciphertext = e.Data.GetData(DataFormats.Text).ToString();
 						Decrypt();
 						break;
@@ -472,7 +471,7 @@ namespace Pelteza.TCrypt.Controls
 					e.Effect = DragDropEffects.Copy;
 				else if (e.Data.GetDataPresent(DataFormats.FileDrop))
 				{
-					_dragType = DRAGDROP.DRAGTYPE.TEXT_FILE;
+					_dragType = DRAGDROP.DRAGTYPE.TEXTFILE;
 					e.Effect = DragDropEffects.Copy;
 				}
 				else
@@ -484,16 +483,16 @@ namespace Pelteza.TCrypt.Controls
 		{
 			try
 			{
-				// Only PLAIN and TEXT_FILE drags trigger encryption. For any other drag type this
+				// Only PLAINTEXT and TEXTFILE drags trigger encryption. For any other drag type this
 				// just switches the view to CIPHER. On a rejected file, Encrypt runs on the
 				// earlier plaintext.
 				switch (_dragType)
 				{
-					case DRAGDROP.DRAGTYPE.PLAIN:
+					case DRAGDROP.DRAGTYPE.PLAINTEXT:
 						_plaintext = e.Data.GetData(DataFormats.Text).ToString();
 						Encrypt();
 						break;
-					case DRAGDROP.DRAGTYPE.TEXT_FILE:
+					case DRAGDROP.DRAGTYPE.TEXTFILE:
 						string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
 						string file = files[0]; // Get Only one file...
 
@@ -539,7 +538,7 @@ namespace Pelteza.TCrypt.Controls
 					e.Effect = DragDropEffects.Copy;
 				else if (e.Data.GetDataPresent(DataFormats.FileDrop))
 				{
-					_dragType = DRAGDROP.DRAGTYPE.TEXT_FILE;
+					_dragType = DRAGDROP.DRAGTYPE.TEXTFILE;
 					e.Effect = DragDropEffects.Copy;
 				}
 				else
@@ -554,11 +553,11 @@ namespace Pelteza.TCrypt.Controls
 				// Same rules as the cipher drop, applied to signing.
 				switch (_dragType)
 				{
-					case DRAGDROP.DRAGTYPE.PLAIN:
+					case DRAGDROP.DRAGTYPE.PLAINTEXT:
 						_plaintext = e.Data.GetData(DataFormats.Text).ToString();
 						Sign();
 						break;
-					case DRAGDROP.DRAGTYPE.TEXT_FILE:
+					case DRAGDROP.DRAGTYPE.TEXTFILE:
 						string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
 						string file = files[0]; // Get Only one file...
 
@@ -584,7 +583,7 @@ namespace Pelteza.TCrypt.Controls
 						break;
 				}
 
-				_contentType = Objects.TYPE.SIGN;
+				_contentType = Objects.TYPE.SIGNATURE;
 				InitControl(_textState.ViewMenu);
 			}
 			catch
@@ -776,7 +775,7 @@ namespace Pelteza.TCrypt.Controls
 			if (type == Mode.KEYTYPE.PASSWORD)
 			{
 				// These flags gate the public Encrypt, Decrypt, Sign and Verify methods as well as
-				// the buttons. A key type other than PASSWORD or EMAIL leaves the encrypt and
+				// the buttons. A key type other than PASSWORD or CERTIFICATE leaves the encrypt and
 				// decrypt flags as they were.
 				_textState.Encrypt = tsbtEncrypt.Enabled = cmiEncrypt.Enabled = (!String.IsNullOrEmpty(_plaintext)
 					&& _encryptPassword != null && _encryptPassword.Length > 0) ? true : false;
@@ -784,13 +783,13 @@ namespace Pelteza.TCrypt.Controls
 				_textState.Decrypt = tsbtDecrypt.Enabled = cmiDecrypt.Enabled = (!String.IsNullOrEmpty(_ciphertext)
 					&& _decryptPassword != null && _decryptPassword.Length > 0) ? true : false;
 			}
-			else if (type == Mode.KEYTYPE.EMAIL)
+			else if (type == Mode.KEYTYPE.CERTIFICATE)
 			{
 				// Needs both a key of nonzero length and at least one recipient certificate.
 				_textState.Encrypt = tsbtEncrypt.Enabled = cmiEncrypt.Enabled = (!String.IsNullOrEmpty(_plaintext) 
 					&& _encryptKey != null && _encryptKey.Length > 0 && _encryptCertificates != null && _encryptCertificates.Count > 0) ? true : false;
 
-				// This check runs on every refresh in EMAIL mode, and that includes each keystroke
+				// This check runs on every refresh in CERTIFICATE mode, and that includes each keystroke
 				// in the plain view.
 				_textState.Decrypt = tsbtDecrypt.Enabled = cmiDecrypt.Enabled = (!String.IsNullOrEmpty(_ciphertext)
 					&& !String.IsNullOrEmpty(_sessionKeys) && Cryptography.Core.IsCanDecryptSessionKey(_sessionKeys)) ? true : false;
@@ -831,16 +830,16 @@ namespace Pelteza.TCrypt.Controls
 				imlistView.Images[Resources.IMAGE_CERT_OFF];
 
 			// Reset on every refresh. A drop that did not begin in this box's MouseDown therefore
-			// arrives as USER, or as TEXT_FILE if a DragEnter saw files, and is classified by
+			// arrives as UNKNOWN, or as TEXTFILE if a DragEnter saw files, and is classified by
 			// GetContentAndView.
-			_dragType = DRAGDROP.DRAGTYPE.USER;
+			_dragType = DRAGDROP.DRAGTYPE.UNKNOWN;
 
 			_textState.Content = tbText.Text;
 			_textState.ContentSelected = (!String.IsNullOrEmpty(tbText.SelectedText)) ? true : false;
 			_textState.ContentType = _contentType;
 			_textState.Line = tbText.GetLineFromCharIndex(tbText.SelectionStart) + 1;
 			_textState.Column = tbText.SelectionStart - tbText.GetFirstCharIndexOfCurrentLine() + 1;
-			_textState.Email = (KeyType == Mode.KEYTYPE.EMAIL) ? true : false;
+			_textState.Email = (KeyType == Mode.KEYTYPE.CERTIFICATE) ? true : false;
 			_textState.Import = !String.IsNullOrEmpty(_certificate);
 
 			TextMessages.SendTextProtectionStateMessage(_textState);
@@ -866,7 +865,7 @@ namespace Pelteza.TCrypt.Controls
 						// Encrypt text with password
 						_ciphertext = Cryptography.Core.EncryptText(_plaintext, _encryptPassword, encryptParameters);
 					}
-					else if (_type == Mode.KEYTYPE.EMAIL)
+					else if (_type == Mode.KEYTYPE.CERTIFICATE)
 					{
 						SessionKeysParameters sessionKeysParameters = new SessionKeysParameters();
 						sessionKeysParameters.EncryptionKey = _encryptKey;
@@ -878,10 +877,10 @@ namespace Pelteza.TCrypt.Controls
 						// Export session key to control
 						SessionKeysMessages.SendSessionKeysImportMessage(_sessionKeys);
 
-						// The EMAIL path first shows the session keys, which are filled through
+						// The CERTIFICATE path first shows the session keys, which are filled through
 						// ref, and sends them out. It then falls through to the CIPHER view below,
 						// so the ciphertext is what ends up on screen.
-						_contentType = Objects.TYPE.ENCRYPTED_KEY;
+						_contentType = Objects.TYPE.ENKEYS;
 						InitControl(_textState.ViewMenu);
 					}
 
@@ -916,7 +915,7 @@ namespace Pelteza.TCrypt.Controls
 						// Decrypt text with password
 						_plaintext = Cryptography.Core.DecryptText(_ciphertext, _decryptPassword, encryptParameters);
 					}
-					else if (_type == Mode.KEYTYPE.EMAIL)
+					else if (_type == Mode.KEYTYPE.CERTIFICATE)
 					{
 						SessionKeysParameters sessionKeysParameters = new SessionKeysParameters();
 						sessionKeysParameters.SessionKeys = _sessionKeys;
@@ -956,7 +955,7 @@ namespace Pelteza.TCrypt.Controls
 					_signature = Cryptography.Core.SignText(_plaintext, signParameters);
 
 					// Show signature
-					_contentType = Objects.TYPE.SIGN;
+					_contentType = Objects.TYPE.SIGNATURE;
 					InitControl(_textState.ViewMenu);
 				}
 			}
@@ -1013,21 +1012,21 @@ namespace Pelteza.TCrypt.Controls
 		/// </summary>
 		public void Trash()
 		{
-			// Keys off _dragType, which MouseDown sets and InitControl resets to USER. With USER
-			// or TEXT_FILE no store is cleared and only the view returns to PLAIN.
+			// Keys off _dragType, which MouseDown sets and InitControl resets to UNKNOWN. With UNKNOWN
+			// or TEXTFILE no store is cleared and only the view returns to PLAIN.
 			switch (_dragType)
 			{
 				// Clear store temp variable
-				case DRAGDROP.DRAGTYPE.PLAIN:
+				case DRAGDROP.DRAGTYPE.PLAINTEXT:
 					_plaintext = "";
 					break;
-				case DRAGDROP.DRAGTYPE.CIPHER:
+				case DRAGDROP.DRAGTYPE.CIPHERTEXT:
 					_ciphertext = "";
 					break;
 				case DRAGDROP.DRAGTYPE.SIGNATURE:
 					_signature = "";
 					break;
-				case DRAGDROP.DRAGTYPE.SESSION_KEY:
+				case DRAGDROP.DRAGTYPE.SESSIONKEYS:
 					_sessionKeys = "";
 					break;
 				case DRAGDROP.DRAGTYPE.CERTIFICATE:
@@ -1053,7 +1052,7 @@ namespace Pelteza.TCrypt.Controls
 				case Objects.TYPE.CIPHER:
 					SendEncryptedText();
 					break;
-				case Objects.TYPE.SIGN:
+				case Objects.TYPE.SIGNATURE:
 					SendSignedText();
 					break;
 			}
@@ -1124,13 +1123,13 @@ namespace Pelteza.TCrypt.Controls
 				case Objects.TYPE.CIPHER:
 					_ciphertext = "";
 					break;
-				case Objects.TYPE.SIGN:
+				case Objects.TYPE.SIGNATURE:
 					_signature = "";
 					break;
 				case Objects.TYPE.CERTIFICATE:
 					_certificate = "";
 					break;
-				case Objects.TYPE.ENCRYPTED_KEY:
+				case Objects.TYPE.ENKEYS:
 					_sessionKeys = "";
 					break;
 				case Objects.TYPE.PLAIN:
@@ -1466,7 +1465,7 @@ namespace Pelteza.TCrypt.Controls
 		{
 			_sessionKeys = sessionKeys;
 
-			_contentType = Objects.TYPE.ENCRYPTED_KEY;
+			_contentType = Objects.TYPE.ENKEYS;
 			InitControl(_textState.ViewMenu);
 		}
 
@@ -1500,14 +1499,14 @@ namespace Pelteza.TCrypt.Controls
 						gbContent.Text = Resources.CONTENTNAME_CIPHER;
 					}
 					break;
-				case Objects.TYPE.SIGN:
+				case Objects.TYPE.SIGNATURE:
 					if (!string.IsNullOrEmpty(_signature))
 					{
 						tbText.Text = Convertor.SplitStringByLength(_signature, _lineSize);
 						gbContent.Text = Resources.CONTENTNAME_SIGNATURE;
 					}
 					break;
-				case Objects.TYPE.ENCRYPTED_KEY:
+				case Objects.TYPE.ENKEYS:
 					if (!string.IsNullOrEmpty(_sessionKeys))
 					{
 						tbText.Text = Convertor.SplitStringByLength(_sessionKeys, _lineSize);
@@ -1551,12 +1550,12 @@ namespace Pelteza.TCrypt.Controls
 				}
 				else if (text.StartsWith("ENKEY", StringComparison.Ordinal))
 				{
-					_contentType = Objects.TYPE.ENCRYPTED_KEY;
+					_contentType = Objects.TYPE.ENKEYS;
 					_sessionKeys = text;
 				}
 				else if (text.StartsWith("SIGN", StringComparison.Ordinal))
 				{
-					_contentType = Objects.TYPE.SIGN;
+					_contentType = Objects.TYPE.SIGNATURE;
 					_signature = text;
 				}
 				else

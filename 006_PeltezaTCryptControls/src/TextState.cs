@@ -1,5 +1,5 @@
 using System;
-using Pelteza.Helper.Objects;
+using Pelteza.Helper;
 
 namespace Pelteza.TCrypt.Controls
 {
@@ -16,7 +16,7 @@ namespace Pelteza.TCrypt.Controls
         /// Unlike the other fields it has no initializer, so it holds TYPE's default until
         /// assigned.
         /// </summary>
-        public TYPE ContentType;
+        public Objects.TYPE ContentType;
         public bool Email = false;
         public bool Import = false;
         public int Line = 0;

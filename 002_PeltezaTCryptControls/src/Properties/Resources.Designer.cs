@@ -345,5 +345,334 @@ namespace Pelteza.TCrypt.Controls.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        internal static System.Drawing.Bitmap certifcate_import2 {
+            get {
+                object obj = ResourceManager.GetObject("certifcate_import2", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap certificate_user1_gray {
+            get {
+                object obj = ResourceManager.GetObject("certificate_user1_gray", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string CONTENTNAME_CERTIFICATE {
+            get {
+                return ResourceManager.GetString("CONTENTNAME_CERTIFICATE", resourceCulture);
+            }
+        }
+        
+        internal static string CONTENTNAME_CIPHER {
+            get {
+                return ResourceManager.GetString("CONTENTNAME_CIPHER", resourceCulture);
+            }
+        }
+        
+        internal static string CONTENTNAME_ENKEYS {
+            get {
+                return ResourceManager.GetString("CONTENTNAME_ENKEYS", resourceCulture);
+            }
+        }
+        
+        internal static string CONTENTNAME_PLAIN {
+            get {
+                return ResourceManager.GetString("CONTENTNAME_PLAIN", resourceCulture);
+            }
+        }
+        
+        internal static string CONTENTNAME_SIGNATURE {
+            get {
+                return ResourceManager.GetString("CONTENTNAME_SIGNATURE", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap copy {
+            get {
+                object obj = ResourceManager.GetObject("copy", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap cut {
+            get {
+                object obj = ResourceManager.GetObject("cut", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap delete {
+            get {
+                object obj = ResourceManager.GetObject("delete", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string EMAIL_CIPHER_BODYTEXT {
+            get {
+                return ResourceManager.GetString("EMAIL_CIPHER_BODYTEXT", resourceCulture);
+            }
+        }
+        
+        internal static string EMAIL_CIPHER_TITLE {
+            get {
+                return ResourceManager.GetString("EMAIL_CIPHER_TITLE", resourceCulture);
+            }
+        }
+        
+        internal static string EMAIL_SIGN_BODYTEXT {
+            get {
+                return ResourceManager.GetString("EMAIL_SIGN_BODYTEXT", resourceCulture);
+            }
+        }
+        
+        internal static string EMAIL_SIGN_TITLE {
+            get {
+                return ResourceManager.GetString("EMAIL_SIGN_TITLE", resourceCulture);
+            }
+        }
+        
+        internal static string ERROR_SIGNATURE_EMPTY {
+            get {
+                return ResourceManager.GetString("ERROR_SIGNATURE_EMPTY", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap font {
+            get {
+                object obj = ResourceManager.GetObject("font", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string IMAGE_CERT_OFF {
+            get {
+                return ResourceManager.GetString("IMAGE_CERT_OFF", resourceCulture);
+            }
+        }
+        
+        internal static string IMAGE_CERT_ON {
+            get {
+                return ResourceManager.GetString("IMAGE_CERT_ON", resourceCulture);
+            }
+        }
+        
+        internal static string IMAGE_CIPHER_OFF {
+            get {
+                return ResourceManager.GetString("IMAGE_CIPHER_OFF", resourceCulture);
+            }
+        }
+        
+        internal static string IMAGE_CIPHER_ON {
+            get {
+                return ResourceManager.GetString("IMAGE_CIPHER_ON", resourceCulture);
+            }
+        }
+        
+        internal static string IMAGE_PLAIN_OFF {
+            get {
+                return ResourceManager.GetString("IMAGE_PLAIN_OFF", resourceCulture);
+            }
+        }
+        
+        internal static string IMAGE_PLAIN_ON {
+            get {
+                return ResourceManager.GetString("IMAGE_PLAIN_ON", resourceCulture);
+            }
+        }
+        
+        internal static string IMAGE_SESSIONKEYS_OFF {
+            get {
+                return ResourceManager.GetString("IMAGE_SESSIONKEYS_OFF", resourceCulture);
+            }
+        }
+        
+        internal static string IMAGE_SESSIONKEYS_ON {
+            get {
+                return ResourceManager.GetString("IMAGE_SESSIONKEYS_ON", resourceCulture);
+            }
+        }
+        
+        internal static string IMAGE_SIGN_OFF {
+            get {
+                return ResourceManager.GetString("IMAGE_SIGN_OFF", resourceCulture);
+            }
+        }
+        
+        internal static string IMAGE_SIGN_ON {
+            get {
+                return ResourceManager.GetString("IMAGE_SIGN_ON", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap info {
+            get {
+                object obj = ResourceManager.GetObject("info", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap locked {
+            get {
+                object obj = ResourceManager.GetObject("locked", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string MSG_ERROR_ACCESS_STORE {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_ACCESS_STORE", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_ERROR_CIPHER_EMAIL {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_CIPHER_EMAIL", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_ERROR_DECRYPT {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_DECRYPT", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_ERROR_ENCRYPT {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_ENCRYPT", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_ERROR_NOBODYTEXT {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_NOBODYTEXT", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_ERROR_SIGN {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_SIGN", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_ERROR_SIGNED_EMAIL {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_SIGNED_EMAIL", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_ERROR_TOOBIG {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_TOOBIG", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_ERROR_VERIFY {
+            get {
+                return ResourceManager.GetString("MSG_ERROR_VERIFY", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_QUESTION_DELETE {
+            get {
+                return ResourceManager.GetString("MSG_QUESTION_DELETE", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_QUESTION_TITLE {
+            get {
+                return ResourceManager.GetString("MSG_QUESTION_TITLE", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_VERIFY_BAD {
+            get {
+                return ResourceManager.GetString("MSG_VERIFY_BAD", resourceCulture);
+            }
+        }
+        
+        internal static string MSG_WARNING_EMAIL {
+            get {
+                return ResourceManager.GetString("MSG_WARNING_EMAIL", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap opened {
+            get {
+                object obj = ResourceManager.GetObject("opened", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap paste {
+            get {
+                object obj = ResourceManager.GetObject("paste", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Plain1_48_gray {
+            get {
+                object obj = ResourceManager.GetObject("Plain1_48_gray", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap preferences {
+            get {
+                object obj = ResourceManager.GetObject("preferences", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap reload {
+            get {
+                object obj = ResourceManager.GetObject("reload", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap safe5_48_gray {
+            get {
+                object obj = ResourceManager.GetObject("safe5_48_gray", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap sign3_48_gray {
+            get {
+                object obj = ResourceManager.GetObject("sign3_48_gray", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string STATUS_TEXT {
+            get {
+                return ResourceManager.GetString("STATUS_TEXT", resourceCulture);
+            }
+        }
+        
+        internal static string TEXTFILE_EXT {
+            get {
+                return ResourceManager.GetString("TEXTFILE_EXT", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap view {
+            get {
+                object obj = ResourceManager.GetObject("view", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap world_keys2_48_gray {
+            get {
+                object obj = ResourceManager.GetObject("world_keys2_48_gray", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }
