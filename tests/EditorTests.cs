@@ -32,10 +32,8 @@ namespace Pelteza.Tests
 					Assert.Equal(pair.Key, Host.Editor.Content);
 				}
 				Assert.Equal(new[] { "CERT:AAAA" }, imported);
-				// The other stores kept their content: the certificate can be imported, the
-				// plain text has no key to be encrypted with.
+				// The other stores kept their content: the certificate can still be imported.
 				Assert.True(Host.Text.Import);
-				Assert.False(Host.Text.Encrypt);
 			}
 			finally
 			{

@@ -70,12 +70,13 @@ namespace Pelteza.Tests
 
 		/// <summary>
 		/// Runs action while a timer answers the dialogs it opens: each password dialog gets the
-		/// next entry in both fields and OK (null: Cancel); message boxes and file dialogs are
-		/// closed.
+		/// next entry in both fields and OK (null: Cancel), each file dialog the next file name;
+		/// message boxes are closed.
 		/// </summary>
-		public static T Answer<T>(Func<T> action, string[] entries = null)
+		public static T Answer<T>(Func<T> action, string[] entries = null, string[] files = null)
 		{
 			Queue<string> queue = new Queue<string>(entries ?? new string[0]);
+			Queue<string> names = new Queue<string>(files ?? new string[0]);
 			Timer timer = new Timer { Interval = 100 };
 			timer.Tick += (sender, e) =>
 			{
@@ -85,6 +86,14 @@ namespace Pelteza.Tests
 				boxes.ForEach(f => f.Close());
 				if (boxes.Count > 0)
 					return;
+				// A file dialog gets the next name (several: quoted) in its file name box.
+				foreach (Form form in forms.Where(f => f.GetType().Name == "DialogForm" && names.Count > 0))
+				{
+					List<Control> controls = All(form).ToList();
+					controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = names.Dequeue();
+					Button open = controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save");
+					form.BeginInvoke(new Action(open.PerformClick));
+				}
 				foreach (passwordForm form in forms.OfType<passwordForm>())
 				{
 					if (queue.Count == 0)
@@ -115,9 +124,19 @@ namespace Pelteza.Tests
 			}
 		}
 
-		public static void Answer(Action action, string[] entries = null)
+		public static void Answer(Action action, string[] entries = null, string[] files = null)
 		{
-			Answer<object>(() => { action(); return null; }, entries);
+			Answer<object>(() => { action(); return null; }, entries, files);
+		}
+
+		private static IEnumerable<Control> All(Control parent)
+		{
+			foreach (Control control in parent.Controls)
+			{
+				yield return control;
+				foreach (Control child in All(control))
+					yield return child;
+			}
 		}
 
 		/// <summary>
