@@ -1144,6 +1144,8 @@ namespace pkiNote
                 ChangeDecryptionPasswordMessage;
             TcryptMessages.ChangeEncryptionKeyMessage +=
                 ChangeEncryptionKeyMessage;
+            TcryptMessages.CertificateExportMessage +=
+                CertificateExportMessage;
             SessionKeysMessages.SessionKeysStateMessage +=
                 SessionKeysStateMessage;
             TextMessages.TextProtectionStateMessage +=
@@ -1168,9 +1170,9 @@ namespace pkiNote
             certificatesListControl.ViewFriends =
                 keyExchangeControl.KeyType == Mode.KEYTYPE.CERTIFICATE;
             certificatesListControl.ViewMenu = false;
-            certificatesListControl.LicenseType = Mode.LICENSETYPE.PRO;
+            certificatesListControl.LicenseType = LicenseInfos.LICENSETYPE.PRO;
 
-            keyExchangeControl.LicenseType = Mode.LICENSETYPE.PRO;
+            keyExchangeControl.LicenseType = LicenseInfos.LICENSETYPE.PRO;
             keyExchangeControl.ViewMenu = false;
 
             // ParametersLoad has to run before SetOuputTextParams, because the latter reads the
