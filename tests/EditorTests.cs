@@ -92,14 +92,29 @@ namespace Pelteza.Tests
 			Host.Editor.Content = "one two\r\nthree one";
 			TestHelpers.Answer(() => TextMessages.SendTextFindMessage("ONE", false));
 			Assert.Equal(0, Host.EditorBox.SelectionStart);
-			TestHelpers.Answer(() => TextMessages.SendTextFindMessage("one", true));
+			TestHelpers.Answer(() => TextMessages.SendTextFindMessage("ONE", false));
 			Assert.Equal(15, Host.EditorBox.SelectionStart);
+			// A new text or case starts a new search.
+			TestHelpers.Answer(() => TextMessages.SendTextFindMessage("two", false));
+			Assert.Equal(4, Host.EditorBox.SelectionStart);
+			TestHelpers.Answer(() => TextMessages.SendTextFindMessage("one", true));
+			Assert.Equal(0, Host.EditorBox.SelectionStart);
 
 			TextMessages.SendTextGotoMessage(2);
 			Assert.Equal("three one", Host.EditorBox.SelectedText);
 
-			TestHelpers.Answer(() => TextMessages.SendTextReplaceMessage("one", "1", true, false));
-			Assert.Equal("1 two\r\nthree 1", Host.Editor.Content);
+			TestHelpers.Answer(() => TextMessages.SendTextReplaceMessage("one", "$0$", true, false));
+			Assert.Equal("$0$ two\r\nthree $0$", Host.Editor.Content);
+		}
+
+		[Fact]
+		public void DateTimeIsInsertedAtTheCaret()
+		{
+			Host.Reset(Mode.KEYTYPE.PASSWORD);
+			Host.Editor.Content = "ab";
+			Host.EditorBox.Select(1, 0);
+			Host.Editor.DateTime();
+			Assert.Equal("a" + DateTime.Now.ToShortTimeString() + " " + DateTime.Now.ToShortDateString() + "b", Host.Editor.Content);
 		}
 	}
 }

@@ -37,6 +37,14 @@ namespace Pelteza.Tests
 		}
 
 		[Fact]
+		public void IssuerNameIsTheIssuersCommonName()
+		{
+			X509Certificate2 certificate = new X509Certificate2(TestHelpers.MakeCertificate("Root Issuer", "root@example.org").Cer);
+			Assert.Equal("C=US, O=Org, E=root@example.org, CN=Root Issuer", certificate.IssuerName.Name);
+			Assert.Equal("Root Issuer", CertificateHelper.GetCertificateIssuerName(certificate));
+		}
+
+		[Fact]
 		public void CertificatesSentByEmailReachTheOutboxAsAttachment()
 		{
 			var me = TestHelpers.MakeCertificate("Carol Mail", "carol@example.org");

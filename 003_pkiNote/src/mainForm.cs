@@ -1380,8 +1380,8 @@ namespace pkiNote
         private void miViewStatusBar_Click(object sender, EventArgs e)
         {
             miViewStatusBar.Checked = !miViewStatusBar.Checked;
-            // Only the label text changes. The status strip itself stays visible.
-            if (!miViewStatusBar.Checked)tslbStatus.Text = "Ready";
+            // The status strip is shown only while the item is checked.
+            ssStatus.Visible = miViewStatusBar.Checked;
         }
 
         #endregion
@@ -1500,13 +1500,13 @@ namespace pkiNote
         {
             if (_optionsForm.ShowDialog() == DialogResult.OK)
             {
-                // Changes are kept only in _st and written to disk by ParametersSave on closing.
-                // SetOuputTextParams, which passes them to the controls, is called from
-                // mainForm_Load.
+                // Changes are passed to the controls at once and written to disk by
+                // ParametersSave on closing.
                 _st.addMyToFriends = _optionsForm.chkAddMyToFriends.Checked;
                 _st.lineBreak = _optionsForm.chkLineBreak.Checked;
                 _st.lineSize = (int)_optionsForm.numLineSize.Value;
                 _st.outputType = _optionsForm.cbOutputType.SelectedIndex;
+                SetOuputTextParams();
             }
         }
 

@@ -17,7 +17,7 @@ using Pelteza.MAPI.Helper;
 namespace Pelteza.Certificates.Helper
 {
     /// <summary>
-    /// Stateless static helpers. Subject and issuer fields are read by splitting the
+    /// Stateless static helpers. Subject fields are read by splitting the
     /// distinguished-name text, not by parsing it, so the slicing below depends on how .NET formats
     /// the Name text.
     /// </summary>
@@ -152,12 +152,8 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = (certificate.IssuerName.Name).Split(new char[] { '=' });
-           
-            // Returns the text between the first and second '=': "CN=Root CA" gives "Root CA",
-            // while "CN=Root CA, O=Org" gives "Root CA, O". A name without '=' has no element 1
-            // and throws IndexOutOfRangeException.
-            return mycert[1];
+            // The issuer's common name: "C=US, O=Org, CN=Root CA" gives "Root CA".
+            return certificate.GetNameInfo(X509NameType.SimpleName, true);
         }
 
         /// <summary>

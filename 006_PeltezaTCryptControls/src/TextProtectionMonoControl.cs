@@ -1062,8 +1062,8 @@ namespace Pelteza.TCrypt.Controls
 		public void DateTime()
 		{
 			// Date time
-			tbText.Text += System.DateTime.Now.ToShortTimeString() + " " + System.DateTime.Now.ToShortDateString();
-			// Appends the time and then the date at the end of the text, not at the caret.
+			tbText.SelectedText = System.DateTime.Now.ToShortTimeString() + " " + System.DateTime.Now.ToShortDateString();
+			// Inserts the time and then the date at the caret, replacing the selection.
 			InitControl(_textState.ViewMenu);
 		}
 
@@ -1312,9 +1312,8 @@ namespace Pelteza.TCrypt.Controls
 		// Replace text message
 		private void TextReplaceMessage(string findText, string replaceText, bool replaceAll, bool matchCase)
 		{
-			// The pattern is the escaped findText, so it matches literally. replaceText is still a
-			// .NET substitution pattern, so "$" sequences in it are expanded; for example, "$0"
-			// inserts the match.
+			// The pattern is the escaped findText, so it matches literally, and replaceText is
+			// inserted literally: its "$" is escaped as "$$".
 			if (replaceAll)
 			{
 				// Get reg exp
@@ -1322,7 +1321,7 @@ namespace Pelteza.TCrypt.Controls
 				// Setting Text moves the caret, so the old position is put back after the replace.
 				int position = tbText.SelectionStart;
 				// Replace all
-				string text = regex.Replace(tbText.Text, replaceText);
+				string text = regex.Replace(tbText.Text, replaceText.Replace("$", "$$"));
 
 				// No replacements no text
 				if (tbText.Text != text)
@@ -1421,18 +1420,19 @@ namespace Pelteza.TCrypt.Controls
 		}
 
 		/// <summary>
-		/// The regex is built only on the first call of a search run. Later calls reuse it, so a
-		/// new findText or matchCase takes effect only after a miss resets isFirstFind. Each next
-		/// search starts one character past the last match, so overlapping matches are found: "aa"
-		/// in "aaa" is matched at 0 and then at 1.
+		/// A search run starts on the first call and again after a miss or with a new findText or
+		/// matchCase. Each next search starts one character past the last match, so overlapping
+		/// matches are found: "aa" in "aaa" is matched at 0 and then at 1.
 		/// </summary>
 		private void FindText(string findText, bool matchCase)
 		{
-			// First find
-			if (isFirstFind)
+			// Get reg exp
+			Regex current = GetRegExpression(findText, false, false, false, matchCase);
+
+			// First find, or a new text or case
+			if (isFirstFind || current.ToString() != regex.ToString() || current.Options != regex.Options)
 			{
-				// Get reg exp
-				regex = GetRegExpression(findText, false, false, false, matchCase);
+				regex = current;
 
 				// Get Selection value
 				match = regex.Match(tbText.Text);
