@@ -70,7 +70,8 @@ namespace Pelteza.Tests
 			TcryptMessages.CertificateExportMessageEventHandler handler = text => exported = text;
 			TcryptMessages.CertificateExportMessage += handler;
 			Host.Certificates.Format = (int)Mode.OUTPUTFORMAT.HEXADECIMAL;
-			Host.Certificates.ExportPersonalCertificate();
+			// The program also puts it on the clipboard and says so.
+			TestHelpers.Answer(Host.Certificates.ExportPersonalCertificate);
 			TcryptMessages.CertificateExportMessage -= handler;
 
 			Assert.StartsWith("CERT:", exported);

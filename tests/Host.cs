@@ -15,24 +15,39 @@ namespace Pelteza.Tests
 		public static readonly TextProtectionMonoControl Editor = new TextProtectionMonoControl { Dock = DockStyle.Fill };
 		public static readonly KeyExchangeControl Keys = new KeyExchangeControl { Dock = DockStyle.Top };
 		public static readonly CertificatesListControl Certificates = new CertificatesListControl { Dock = DockStyle.Right };
-		public static TextState Text;
-		public static SessionKeysState KeysState;
-		public static CertificateListState ListState;
+
+		// The states these controls last sent; other windows of the run send their own.
+		public static TextState Text
+		{
+			get { return State<TextState>(Editor, "_textState"); }
+		}
+
+		public static SessionKeysState KeysState
+		{
+			get { return State<SessionKeysState>(Keys, "_state"); }
+		}
+
+		public static CertificateListState ListState
+		{
+			get { return State<CertificateListState>(Certificates, "_state"); }
+		}
 
 		static Host()
 		{
 			Form.Controls.Add(Editor);
 			Form.Controls.Add(Keys);
 			Form.Controls.Add(Certificates);
-			TextMessages.TextProtectionStateMessage += state => Text = state;
-			SessionKeysMessages.SessionKeysStateMessage += state => KeysState = state;
-			CertificateListMessages.CertificateListStateMessage += state => ListState = state;
 			TcryptMessages.ChangeSourceMessage += keyType => Editor.KeyType = keyType;
 			TcryptMessages.ChangeEncryptionPasswordMessage += password => Editor.EncryptPassword = password;
 			TcryptMessages.ChangeDecryptionPasswordMessage += password => Editor.DecryptPassword = password;
 			TcryptMessages.ChangeEncryptionKeyMessage += key => Editor.EncryptionKey = key;
 			TcryptMessages.CertificateListMessage += state => Editor.EncryptCertificates = Keys.EncryptCertificates = Certificates.FriendsCertificates;
 			Form.Show();
+		}
+
+		private static T State<T>(Control control, string field)
+		{
+			return (T)control.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control);
 		}
 
 		public static TextBox EditorBox

@@ -9,7 +9,8 @@ using Pelteza.Certificates.Helper;
 using Pelteza.Helper;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+// One thread for all tests: the windows they share answer Invoke on the thread that made them.
+[assembly: CollectionBehavior(DisableTestParallelization = true, MaxParallelThreads = 1)]
 
 namespace Pelteza.Tests
 {
@@ -71,9 +72,9 @@ namespace Pelteza.Tests
 		/// <summary>
 		/// Runs action while a timer answers the dialogs it opens: each password dialog gets the
 		/// next entry in both fields and OK (null: Cancel), each file dialog the next file name;
-		/// message boxes are closed.
+		/// the form named accept its OK; message boxes are closed.
 		/// </summary>
-		public static T Answer<T>(Func<T> action, string[] entries = null, string[] files = null)
+		public static T Answer<T>(Func<T> action, string[] entries = null, string[] files = null, string accept = null)
 		{
 			Queue<string> queue = new Queue<string>(entries ?? new string[0]);
 			Queue<string> names = new Queue<string>(files ?? new string[0]);
@@ -86,6 +87,9 @@ namespace Pelteza.Tests
 				boxes.ForEach(f => f.Close());
 				if (boxes.Count > 0)
 					return;
+				// The form named accept is accepted.
+				foreach (Form form in forms.Where(f => f.Name == accept))
+					form.BeginInvoke(new Action(((Button)form.AcceptButton).PerformClick));
 				// A file dialog gets the next name (several: quoted) in its file name box.
 				foreach (Form form in forms.Where(f => f.GetType().Name == "DialogForm" && names.Count > 0))
 				{
@@ -124,9 +128,9 @@ namespace Pelteza.Tests
 			}
 		}
 
-		public static void Answer(Action action, string[] entries = null, string[] files = null)
+		public static void Answer(Action action, string[] entries = null, string[] files = null, string accept = null)
 		{
-			Answer<object>(() => { action(); return null; }, entries, files);
+			Answer<object>(() => { action(); return null; }, entries, files, accept);
 		}
 
 		private static IEnumerable<Control> All(Control parent)

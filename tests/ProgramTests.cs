@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
+using System.Windows.Forms;
+using Pelteza.Helper;
+using Pelteza.TCrypt.Controls;
+using pkiNote;
+using Xunit;
+
+namespace Pelteza.Tests
+{
+	/// <summary>
+	/// The program's own window. Its controls listen to the static message hubs for the rest of
+	/// the run, so the windows made here stay open.
+	/// </summary>
+	public class ProgramTests
+	{
+		private static readonly mainForm Window = Start();
+
+		private static mainForm Start()
+		{
+			mainForm window = new mainForm();
+			// Its Dispose asks whether to quit; the end of the test run must not ask.
+			GC.SuppressFinalize(window);
+			window.Show();
+			return window;
+		}
+
+		private static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		private static void Call(object owner, string name, params object[] arguments)
+		{
+			owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, arguments);
+		}
+
+		private static void Click(ToolStripMenuItem item)
+		{
+			item.PerformClick();
+		}
+
+		private static TextProtectionMonoControl Editor(mainForm window)
+		{
+			return Field<TextProtectionMonoControl>(window, "textProtectionMonoControl");
+		}
+
+		[Fact]
+		public void TextIsSavedAndOpenedAgain()
+		{
+			string path = Path.Combine(TestHelpers.Dir, "note.txt");
+			Editor(Window).Content = "A note to keep";
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miFileSaveAs")), null, new[] { path });
+			Assert.Equal("A note to keep", File.ReadAllText(path));
+
+			Editor(Window).Content = "Something else";
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miFileOpen")), null, new[] { path });
+			Assert.Equal("A note to keep", Editor(Window).Content);
+			Assert.EndsWith(" - note.txt", Window.Text);
+		}
+
+		[Fact]
+		public void FindReplaceAndGoToDialogsActOnTheText()
+		{
+			TextBox box = (TextBox)Editor(Window).Controls.Find("tbText", true)[0];
+			Editor(Window).Content = "red green\r\nblue red";
+
+			Click(Field<ToolStripMenuItem>(Window, "miEditFind"));
+			findForm find = Field<findForm>(Window, "_findForm");
+			find.Controls.Find("tbFind", true)[0].Text = "red";
+			TestHelpers.Answer(() => ((Button)find.AcceptButton).PerformClick());
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miEditFindNext")));
+			Assert.Equal(16, box.SelectionStart);
+			find.Close();
+
+			Click(Field<ToolStripMenuItem>(Window, "miEditGoTo"));
+			gotoForm go = Field<gotoForm>(Window, "_gotoForm");
+			((NumericUpDown)go.Controls.Find("numLine", true)[0]).Value = 2;
+			((Button)go.AcceptButton).PerformClick();
+			Assert.Equal("blue red", box.SelectedText);
+			go.Close();
+
+			Click(Field<ToolStripMenuItem>(Window, "miEditReplace"));
+			replaceForm replace = Field<replaceForm>(Window, "_replaceForm");
+			replace.Controls.Find("tbFind", true)[0].Text = "red";
+			replace.Controls.Find("tbReplace", true)[0].Text = "$ black";
+			TestHelpers.Answer(() => ((Button)replace.Controls.Find("btReplaceAll", true)[0]).PerformClick());
+			Assert.Equal("$ black green\r\nblue $ black", Editor(Window).Content);
+			replace.Close();
+		}
+
+		[Fact]
+		public void SendButtonAndFeedbackLeaveMessagesInTheOutbox()
+		{
+			CertificatesListControl certificates = Field<CertificatesListControl>(Window, "certificatesListControl");
+			certificates.MyCertificate = TestHelpers.MakePersonal("Rob Sender", "rob@example.org");
+			certificates.ClearFriendCertificate();
+			certificates.AddCertificateToFriends(new X509Certificate2(TestHelpers.MakeCertificate("Sue Reader", "sue@example.org").Cer));
+			Editor(Window).Content = "Signed greetings";
+			Editor(Window).Sign();
+			TestHelpers.TakeMail();
+
+			TestHelpers.Errors.Clear();
+			TestHelpers.Answer(() => Call(Window, "btSend_DragDrop", null, null));
+			Assert.Empty(TestHelpers.Errors);
+			string mail = TestHelpers.TakeMail().Single();
+			Assert.Contains("To: sue@example.org;", mail);
+			Assert.Contains("Subject: Signed text", mail);
+			Assert.Contains("Signed greetings", mail);
+			Assert.Contains("SIGN:" + certificates.MyCertificate.SerialNumber, mail);
+			Assert.EndsWith("Rob Sender\n", mail);
+
+			Click(Field<ToolStripMenuItem>(Window, "miHelpFeedback"));
+			Assert.Contains("To: feedback@example.com", TestHelpers.TakeMail().Single());
+		}
+
+		[Fact]
+		public void OptionsApplyAtOnceAndSettingsSurviveARestart()
+		{
+			optionsForm options = Field<optionsForm>(Window, "_optionsForm");
+			options.cbOutputType.SelectedIndex = 1;
+			options.chkLineBreak.Checked = false;
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miToolsOptions")), null, null, "optionsForm");
+			Assert.Equal((int)Mode.OUTPUTFORMAT.HEXADECIMAL, Field<KeyExchangeControl>(Window, "keyExchangeControl").Format);
+
+			CertificatesListControl certificates = Field<CertificatesListControl>(Window, "certificatesListControl");
+			certificates.MyCertificate = TestHelpers.MakePersonal("Tia Restart", "tia@example.org");
+			certificates.ClearFriendCertificate();
+			X509Certificate2 friend = new X509Certificate2(TestHelpers.MakeCertificate("Uma Restart", "uma@example.org").Cer);
+			Pelteza.Certificates.Helper.StoreHelper.StoreSaveCertificateInAddressBook(friend);
+			certificates.AddCertificateToFriends(friend);
+			Click(Field<ToolStripMenuItem>(Window, "miKeysFromCertificates"));
+			Call(Window, "mainForm_FormClosing", null, EventArgs.Empty);
+
+			mainForm restarted = Start();
+			CertificatesListControl restored = Field<CertificatesListControl>(restarted, "certificatesListControl");
+			Assert.Equal(certificates.MyCertificate.SerialNumber, restored.MyCertificate.SerialNumber);
+			Assert.Equal(friend.SerialNumber, restored.FriendsCertificates.Cast<X509Certificate2>().Single().SerialNumber);
+			Assert.Equal(Mode.KEYTYPE.CERTIFICATE, Field<KeyExchangeControl>(restarted, "keyExchangeControl").KeyType);
+			Assert.Equal(1, Field<optionsForm>(restarted, "_optionsForm").cbOutputType.SelectedIndex);
+			Assert.Equal((int)Mode.OUTPUTFORMAT.HEXADECIMAL, restored.Format);
+		}
+	}
+}
