@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using Pelteza.Certificates.Helper;
@@ -41,10 +42,18 @@ namespace Pelteza.Tests
 		/// </summary>
 		public static (string Pfx, string Cer) MakeCertificate(string name, string email)
 		{
-			string file = Path.Combine(Dir, Guid.NewGuid().ToString("N"));
-			Run("req -x509 -newkey rsa:2048 -nodes -keyout " + file + ".key -out " + file + ".crt -days 365 -subj \"/CN=" + name + "/emailAddress=" + email + "/O=Org/C=US\"");
-			Run("pkcs12 -export -inkey " + file + ".key -in " + file + ".crt -out " + file + ".pfx -passout pass:" + PfxPassword + " -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
-			Run("x509 -in " + file + ".crt -outform der -out " + file + ".cer");
+			string file;
+			do
+			{
+				file = Path.Combine(Dir, Guid.NewGuid().ToString("N"));
+				Run("req -x509 -newkey rsa:2048 -nodes -keyout " + file + ".key -out " + file + ".crt -days 365 -subj \"/CN=" + name + "/emailAddress=" + email + "/O=Org/C=US\"");
+				Run("pkcs12 -export -inkey " + file + ".key -in " + file + ".crt -out " + file + ".pfx -passout pass:" + PfxPassword + " -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
+				Run("x509 -in " + file + ".crt -outform der -out " + file + ".cer");
+			}
+			// Mono reads a key with a private part that starts with a zero byte back from its
+			// store without the private key (its BoringSSL-backed certificates refuse it), so such
+			// keys are made again.
+			while (StartsWithZero(((RSA)new X509Certificate2(file + ".pfx", PfxPassword, X509KeyStorageFlags.Exportable).PrivateKey).ExportParameters(true)));
 			return (file + ".pfx", file + ".cer");
 		}
 
@@ -56,6 +65,14 @@ namespace Pelteza.Tests
 			X509Certificate2 certificate = new X509Certificate2(MakeCertificate(name, email).Pfx, PfxPassword, X509KeyStorageFlags.Exportable);
 			StoreHelper.StoreSaveCertificateInPersonal(certificate);
 			return certificate;
+		}
+
+		private static bool StartsWithZero(RSAParameters key)
+		{
+			foreach (byte[] value in new[] { key.D, key.P, key.Q, key.DP, key.DQ, key.InverseQ })
+				if (value[0] == 0 || value.Length < (value == key.D ? key.Modulus.Length : key.Modulus.Length / 2))
+					return true;
+			return false;
 		}
 
 		private static void Run(string arguments)

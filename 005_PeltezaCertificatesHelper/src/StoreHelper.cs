@@ -76,11 +76,11 @@ namespace Pelteza.Certificates.Helper
 
 			try
 			{
-				StoreSave(new X509Store(StoreName.My, StoreLocation.CurrentUser), certificate);
 				if (certificate.HasPrivateKey)
 				{
 					// Mono's store keeps only the public certificate; it loads the private key
-					// back from the key container named after the certificate's hash.
+					// back from the key container named after the certificate's hash. The key is
+					// stored first, so that the certificate is never read without it.
 					CspParameters parameters = new CspParameters();
 					parameters.KeyContainerName = Mono.Security.Cryptography.CryptoConvert.ToHex(new Mono.Security.X509.X509Certificate(certificate.RawData).Hash);
 					using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(parameters))
@@ -90,6 +90,7 @@ namespace Pelteza.Certificates.Helper
 						rsa.PersistKeyInCsp = true;
 					}
 				}
+				StoreSave(new X509Store(StoreName.My, StoreLocation.CurrentUser), certificate);
 			}
 			catch (Exception ex)
 			{
