@@ -58,6 +58,23 @@ namespace Pelteza.Tests
 		}
 
 		[Fact]
+		public void PersonalKeyThatMonosStoreLosesStillDecryptsAndSigns()
+		{
+			X509Certificate2 saved = TestHelpers.MakePersonal("Zed Zero", "zed@example.org", true);
+			X509Certificate2 fromStore = StoreHelper.StoreGetPersonalBySerial(saved.SerialNumber);
+			string sessionKeys = "";
+			string cipher = Core.EncryptTextSessionKey(Text, new SessionKeysParameters
+			{
+				EncryptionKey = Convertor.ToSecureString(Convert.ToBase64String(new byte[32])),
+				RecipientCertificates = new X509Certificate2Collection(new X509Certificate2(saved.RawData))
+			}, ref sessionKeys);
+
+			Assert.True(Core.IsCanDecryptSessionKey(sessionKeys));
+			Assert.Equal(Text, Core.DecryptTextSessionKey(cipher, new SessionKeysParameters { SessionKeys = sessionKeys }));
+			Assert.True(Core.VerifyTextSignature(Text, Core.SignText(Text, new SignParameters { SignCertificate = fromStore }), new SignParameters()));
+		}
+
+		[Fact]
 		public void SignedTextVerifiesUntilItChangesAndOnlyWithAKnownSigner()
 		{
 			X509Certificate2 signer = TestHelpers.MakePersonal("Sam Signer", "sam@example.org");

@@ -38,9 +38,9 @@ namespace Pelteza.Tests
 
 		/// <summary>
 		/// Makes a new self-signed certificate with openssl; returns the paths of its .pfx
-		/// (password "secret") and .cer files.
+		/// (password "secret") and .cer files. zeroKey: a key that Mono's store loses.
 		/// </summary>
-		public static (string Pfx, string Cer) MakeCertificate(string name, string email)
+		public static (string Pfx, string Cer) MakeCertificate(string name, string email, bool zeroKey = false)
 		{
 			string file;
 			do
@@ -52,17 +52,17 @@ namespace Pelteza.Tests
 			}
 			// Mono reads a key with a private part that starts with a zero byte back from its
 			// store without the private key (its BoringSSL-backed certificates refuse it), so such
-			// keys are made again.
-			while (StartsWithZero(((RSA)new X509Certificate2(file + ".pfx", PfxPassword, X509KeyStorageFlags.Exportable).PrivateKey).ExportParameters(true)));
+			// keys are made only when asked for.
+			while (zeroKey != StartsWithZero(((RSA)new X509Certificate2(file + ".pfx", PfxPassword, X509KeyStorageFlags.Exportable).PrivateKey).ExportParameters(true)));
 			return (file + ".pfx", file + ".cer");
 		}
 
 		/// <summary>
 		/// A new certificate with its private key, saved in the personal store.
 		/// </summary>
-		public static X509Certificate2 MakePersonal(string name, string email)
+		public static X509Certificate2 MakePersonal(string name, string email, bool zeroKey = false)
 		{
-			X509Certificate2 certificate = new X509Certificate2(MakeCertificate(name, email).Pfx, PfxPassword, X509KeyStorageFlags.Exportable);
+			X509Certificate2 certificate = new X509Certificate2(MakeCertificate(name, email, zeroKey).Pfx, PfxPassword, X509KeyStorageFlags.Exportable);
 			StoreHelper.StoreSaveCertificateInPersonal(certificate);
 			return certificate;
 		}

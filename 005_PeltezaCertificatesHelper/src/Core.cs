@@ -110,7 +110,7 @@ namespace Pelteza.Cryptography
 				throw new CryptographicException(Resources.ERROR_STORE_GETCERT);
 
 			byte[] key;
-			using (RSA rsa = certificate.GetRSAPrivateKey())
+			using (RSA rsa = StoreHelper.StoreGetPrivateKey(certificate))
 				key = rsa.Decrypt(Convert.FromBase64String(wrappedKey), RSAEncryptionPadding.Pkcs1);
 			return Decrypt(Decode(Parts(cipherText, Markers.CIPHER, 2)[1]), 0, key);
 		}
@@ -121,12 +121,13 @@ namespace Pelteza.Cryptography
 		public static string SignText(string plainText, SignParameters parameters)
 		{
 			X509Certificate2 certificate = parameters.SignCertificate;
-			if (certificate == null || !certificate.HasPrivateKey)
-				throw new CryptographicException(string.Format(Resources.ERROR_NOT_SECRETKEY, certificate == null ? "" : certificate.SerialNumber));
-
-			using (RSA rsa = certificate.GetRSAPrivateKey())
+			using (RSA rsa = certificate == null ? null : StoreHelper.StoreGetPrivateKey(certificate))
+			{
+				if (rsa == null)
+					throw new CryptographicException(string.Format(Resources.ERROR_NOT_SECRETKEY, certificate == null ? "" : certificate.SerialNumber));
 				return Markers.SIGNATURE + ":" + certificate.SerialNumber + ":" +
 					Encode(rsa.SignData(Encoding.UTF8.GetBytes(plainText), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1), parameters.Format);
+			}
 		}
 
 		/// <summary>
@@ -163,7 +164,7 @@ namespace Pelteza.Cryptography
 			for (int i = 1; i + 1 < parts.Length; i += 2)
 			{
 				X509Certificate2 certificate = StoreHelper.StoreGetPersonalBySerial(parts[i]);
-				if (certificate != null && certificate.HasPrivateKey)
+				if (certificate != null && StoreHelper.StoreGetPrivateKey(certificate) != null)
 				{
 					wrappedKey = parts[i + 1];
 					return certificate;

@@ -81,9 +81,7 @@ namespace Pelteza.Certificates.Helper
 					// Mono's store keeps only the public certificate; it loads the private key
 					// back from the key container named after the certificate's hash. The key is
 					// stored first, so that the certificate is never read without it.
-					CspParameters parameters = new CspParameters();
-					parameters.KeyContainerName = Mono.Security.Cryptography.CryptoConvert.ToHex(new Mono.Security.X509.X509Certificate(certificate.RawData).Hash);
-					using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(parameters))
+					using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(KeyContainer(certificate)))
 					{
 						// Imported first: setting PersistKeyInCsp saves the key the provider holds then.
 						rsa.ImportParameters(((RSA)certificate.PrivateKey).ExportParameters(true));
@@ -96,6 +94,37 @@ namespace Pelteza.Certificates.Helper
 			{
 				throw new Exception(Resources.ERROR_MYCERT_SAVE + " " + ex.Message);
 			}
+		}
+
+		/// <summary>
+		/// The private key of a personal certificate: Mono's store gives some certificates back
+		/// without it (a key part that starts with a zero byte), while its key container still
+		/// holds it. Null when there is none.
+		/// </summary>
+		public static RSA StoreGetPrivateKey(X509Certificate2 certificate)
+		{
+			RSA rsa = certificate.GetRSAPrivateKey();
+			if (rsa != null)
+				return rsa;
+
+			CspParameters parameters = KeyContainer(certificate);
+			parameters.Flags = CspProviderFlags.UseExistingKey;
+			try
+			{
+				return new RSACryptoServiceProvider(parameters);
+			}
+			catch (CryptographicException)
+			{
+				return null;
+			}
+		}
+
+		// The key container in which Mono's store looks for a certificate's private key
+		private static CspParameters KeyContainer(X509Certificate2 certificate)
+		{
+			CspParameters parameters = new CspParameters();
+			parameters.KeyContainerName = Mono.Security.Cryptography.CryptoConvert.ToHex(new Mono.Security.X509.X509Certificate(certificate.RawData).Hash);
+			return parameters;
 		}
 
 		public static void StoreSaveCertificateInAddressBook(X509Certificate2 certificate)
