@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -93,8 +92,9 @@ namespace Pelteza.Cryptography
 		{
 			try
 			{
-				string serial;
-				return FindSessionKeyCertificate(sessionKeys, out serial) != null;
+				string wrappedKey;
+				using (RSA rsa = FindSessionKey(sessionKeys, out wrappedKey))
+					return rsa != null;
 			}
 			catch
 			{
@@ -105,13 +105,13 @@ namespace Pelteza.Cryptography
 		public static string DecryptTextSessionKey(string cipherText, SessionKeysParameters parameters)
 		{
 			string wrappedKey;
-			X509Certificate2 certificate = FindSessionKeyCertificate(parameters.SessionKeys, out wrappedKey);
-			if (certificate == null)
-				throw new CryptographicException(Resources.ERROR_STORE_GETCERT);
-
 			byte[] key;
-			using (RSA rsa = StoreHelper.StoreGetPrivateKey(certificate))
+			using (RSA rsa = FindSessionKey(parameters.SessionKeys, out wrappedKey))
+			{
+				if (rsa == null)
+					throw new CryptographicException(Resources.ERROR_STORE_GETCERT);
 				key = rsa.Decrypt(Convert.FromBase64String(wrappedKey), RSAEncryptionPadding.Pkcs1);
+			}
 			return Decrypt(Decode(Parts(cipherText, Markers.CIPHER, 2)[1]), 0, key);
 		}
 
@@ -155,19 +155,20 @@ namespace Pelteza.Cryptography
 		}
 
 		/// <summary>
-		/// Returns the personal certificate with a private key that one of the session keys was
-		/// made for, and that key; null when there is none.
+		/// Returns the private key of the personal certificate that one of the session keys was
+		/// made for, and that session key; null when there is none.
 		/// </summary>
-		private static X509Certificate2 FindSessionKeyCertificate(string sessionKeys, out string wrappedKey)
+		private static RSA FindSessionKey(string sessionKeys, out string wrappedKey)
 		{
 			string[] parts = Parts(sessionKeys, Markers.SESSIONKEYS, 3);
 			for (int i = 1; i + 1 < parts.Length; i += 2)
 			{
 				X509Certificate2 certificate = StoreHelper.StoreGetPersonalBySerial(parts[i]);
-				if (certificate != null && StoreHelper.StoreGetPrivateKey(certificate) != null)
+				RSA rsa = certificate == null ? null : StoreHelper.StoreGetPrivateKey(certificate);
+				if (rsa != null)
 				{
 					wrappedKey = parts[i + 1];
-					return certificate;
+					return rsa;
 				}
 			}
 			wrappedKey = null;
@@ -185,12 +186,18 @@ namespace Pelteza.Cryptography
 			return parts;
 		}
 
-		private static string Encode(byte[] data, Mode.OUTPUTFORMAT format)
+		/// <summary>
+		/// Hexadecimal or Base64 by the output format.
+		/// </summary>
+		public static string Encode(byte[] data, Mode.OUTPUTFORMAT format)
 		{
 			return format == Mode.OUTPUTFORMAT.HEXADECIMAL ? Convertor.BytesToHex(data) : Convertor.BytesToBase64(data);
 		}
 
-		private static byte[] Decode(string data)
+		/// <summary>
+		/// Data of hex digits only is hexadecimal, other data Base64.
+		/// </summary>
+		public static byte[] Decode(string data)
 		{
 			return Regex.IsMatch(data, "^[0-9A-Fa-f]+$") ? Convertor.HexToBytes(data) : Convertor.BytesFromBase64(data);
 		}

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using Pelteza.Helper;
 using Pelteza.Certificates.Helper;
+using Pelteza.Cryptography;
 using Pelteza.TCrypt.Controls.Properties;
 
 namespace Pelteza.TCrypt.Controls
@@ -173,8 +174,7 @@ namespace Pelteza.TCrypt.Controls
 			if (_myCertificate == null)
 				return;
 
-			string data = Format == (int)Mode.OUTPUTFORMAT.HEXADECIMAL ? Convertor.BytesToHex(_myCertificate.RawData) : Convertor.BytesToBase64(_myCertificate.RawData);
-			TcryptMessages.SendCertificateExportMessage(Markers.CERTIFICATE + ":" + data);
+			TcryptMessages.SendCertificateExportMessage(Markers.CERTIFICATE + ":" + Core.Encode(_myCertificate.RawData, (Mode.OUTPUTFORMAT)Format));
 		}
 
 		public void EmailPersonalCertificate()
@@ -244,8 +244,7 @@ namespace Pelteza.TCrypt.Controls
 			try
 			{
 				string data = Convertor.TrimStringByLength(ImportCertificate).Substring(Markers.CERTIFICATE.Length + 1);
-				byte[] raw = System.Text.RegularExpressions.Regex.IsMatch(data, "^[0-9A-Fa-f]+$") ? Convertor.HexToBytes(data) : Convertor.BytesFromBase64(data);
-				AddFriend(CertificateHelper.CertificateImport(raw));
+				AddFriend(CertificateHelper.CertificateImport(Core.Decode(data)));
 			}
 			catch (Exception ex)
 			{
