@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -22,8 +23,6 @@ namespace Pelteza.Tests
 		private static mainForm Start()
 		{
 			mainForm window = new mainForm();
-			// Its Dispose asks whether to quit; the end of the test run must not ask.
-			GC.SuppressFinalize(window);
 			window.Show();
 			return window;
 		}
@@ -60,6 +59,53 @@ namespace Pelteza.Tests
 			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miFileOpen")), null, new[] { path });
 			Assert.Equal("A note to keep", Editor(Window).Content);
 			Assert.EndsWith(" - note.txt", Window.Text);
+		}
+
+		[Fact]
+		public void SaveWritesTheOpenedFileAndNewStartsAnEmptyText()
+		{
+			string path = Path.Combine(TestHelpers.Dir, "opened.txt");
+			File.WriteAllText(path, "one");
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miFileOpen")), null, new[] { path });
+			TextBox box = (TextBox)Editor(Window).Controls.Find("tbText", true)[0];
+			box.AppendText(" two");
+			box.AppendText(" three");
+			ToolStripMenuItem save = Field<ToolStripMenuItem>(Window, "miFileSave");
+			Assert.True(save.Enabled);
+			Click(save);
+			Assert.Equal("one two three", File.ReadAllText(path));
+
+			string copy = Path.Combine(TestHelpers.Dir, "copy.txt");
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miFileNew")), null, new[] { copy });
+			Assert.Equal("one two three", File.ReadAllText(copy));
+			Assert.Equal("", Editor(Window).Content);
+			Assert.DoesNotContain(".txt", Window.Text);
+			Assert.False(save.Enabled);
+		}
+
+		[Fact]
+		public void ClosingAsksToQuitAndNoKeepsTheWindowOpen()
+		{
+			FormClosingEventArgs closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+			TestHelpers.Answer(() => Call(Window, "mainForm_FormClosing", null, closing), button: "No");
+			Assert.True(closing.Cancel);
+		}
+
+		[Fact]
+		public void EachShortcutBelongsToOneMenuItem()
+		{
+			List<Keys> keys = Items(Window.MainMenuStrip.Items).Select(i => i.ShortcutKeys).Where(k => k != Keys.None).ToList();
+			Assert.Empty(keys.GroupBy(k => k).Where(g => g.Count() > 1).Select(g => g.Key));
+		}
+
+		private static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
+		{
+			foreach (ToolStripMenuItem item in items.OfType<ToolStripMenuItem>())
+			{
+				yield return item;
+				foreach (ToolStripMenuItem child in Items(item.DropDownItems))
+					yield return child;
+			}
 		}
 
 		[Fact]
@@ -120,26 +166,41 @@ namespace Pelteza.Tests
 		[Fact]
 		public void OptionsApplyAtOnceAndSettingsSurviveARestart()
 		{
-			optionsForm options = Field<optionsForm>(Window, "_optionsForm");
-			options.cbOutputType.SelectedIndex = 1;
-			options.chkLineBreak.Checked = false;
-			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miToolsOptions")), null, null, "optionsForm");
-			Assert.Equal((int)Mode.OUTPUTFORMAT.HEXADECIMAL, Field<KeyExchangeControl>(Window, "keyExchangeControl").Format);
-
 			CertificatesListControl certificates = Field<CertificatesListControl>(Window, "certificatesListControl");
 			certificates.MyCertificate = TestHelpers.MakePersonal("Tia Restart", "tia@example.org");
 			certificates.ClearFriendCertificate();
 			X509Certificate2 friend = new X509Certificate2(TestHelpers.MakeCertificate("Uma Restart", "uma@example.org").Cer);
 			Pelteza.Certificates.Helper.StoreHelper.StoreSaveCertificateInAddressBook(friend);
 			certificates.AddCertificateToFriends(friend);
+
+			optionsForm options = Field<optionsForm>(Window, "_optionsForm");
+			options.cbOutputType.SelectedIndex = 1;
+			options.chkLineBreak.Checked = false;
+			options.chkAddMyToFriends.Checked = true;
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miToolsOptions")), null, null, "optionsForm");
+			Assert.Equal((int)Mode.OUTPUTFORMAT.HEXADECIMAL, Field<KeyExchangeControl>(Window, "keyExchangeControl").Format);
+			Assert.Equal(new[] { friend.SerialNumber, certificates.MyCertificate.SerialNumber },
+				certificates.FriendsCertificates.Cast<X509Certificate2>().Select(c => c.SerialNumber));
+
+			options.chkAddMyToFriends.Checked = false;
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miToolsOptions")), null, null, "optionsForm");
+
 			Click(Field<ToolStripMenuItem>(Window, "miKeysFromCertificates"));
-			Call(Window, "mainForm_FormClosing", null, EventArgs.Empty);
+			// Yes to quitting; a changed text is saved when asked, through the Save dialog.
+			string unsaved = Path.Combine(TestHelpers.Dir, "unsaved.txt");
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miFileNew")), null, new[] { unsaved });
+			Editor(Window).Content = "Unsaved words";
+			TestHelpers.Answer(() => Call(Window, "mainForm_FormClosing", null, new FormClosingEventArgs(CloseReason.UserClosing, false)),
+				null, new[] { unsaved }, null, "Yes");
+			Assert.Equal("Unsaved words", File.ReadAllText(unsaved));
 
 			mainForm restarted = Start();
 			CertificatesListControl restored = Field<CertificatesListControl>(restarted, "certificatesListControl");
 			Assert.Equal(certificates.MyCertificate.SerialNumber, restored.MyCertificate.SerialNumber);
-			Assert.Equal(friend.SerialNumber, restored.FriendsCertificates.Cast<X509Certificate2>().Single().SerialNumber);
+			Assert.Contains(friend.SerialNumber, restored.FriendsCertificates.Cast<X509Certificate2>().Select(c => c.SerialNumber));
 			Assert.Equal(Mode.KEYTYPE.CERTIFICATE, Field<KeyExchangeControl>(restarted, "keyExchangeControl").KeyType);
+			Assert.True(Field<ToolStripMenuItem>(restarted, "miKeysFromCertificates").Checked);
+			Assert.False(Field<ToolStripMenuItem>(restarted, "miKeysFromPassword").Checked);
 			Assert.Equal(1, Field<optionsForm>(restarted, "_optionsForm").cbOutputType.SelectedIndex);
 			Assert.Equal((int)Mode.OUTPUTFORMAT.HEXADECIMAL, restored.Format);
 		}

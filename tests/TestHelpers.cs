@@ -89,9 +89,9 @@ namespace Pelteza.Tests
 		/// <summary>
 		/// Runs action while a timer answers the dialogs it opens: each password dialog gets the
 		/// next entry in both fields and OK (null: Cancel), each file dialog the next file name;
-		/// the form named accept its OK; message boxes are closed.
+		/// the form named accept its OK; message boxes get the button named button, or are closed.
 		/// </summary>
-		public static T Answer<T>(Func<T> action, string[] entries = null, string[] files = null, string accept = null)
+		public static T Answer<T>(Func<T> action, string[] entries = null, string[] files = null, string accept = null, string button = null)
 		{
 			Queue<string> queue = new Queue<string>(entries ?? new string[0]);
 			Queue<string> names = new Queue<string>(files ?? new string[0]);
@@ -101,7 +101,14 @@ namespace Pelteza.Tests
 				List<Form> forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
 				// A message box is closed first; the dialog under it is answered on a later tick.
 				List<Form> boxes = forms.Where(f => f.GetType().Name == "MessageBoxForm").ToList();
-				boxes.ForEach(f => f.Close());
+				foreach (Form box in boxes)
+				{
+					Button named = All(box).OfType<Button>().FirstOrDefault(b => b.Text == button);
+					if (named != null)
+						named.PerformClick();
+					else
+						box.Close();
+				}
 				if (boxes.Count > 0)
 					return;
 				// The form named accept is accepted.
@@ -145,9 +152,9 @@ namespace Pelteza.Tests
 			}
 		}
 
-		public static void Answer(Action action, string[] entries = null, string[] files = null, string accept = null)
+		public static void Answer(Action action, string[] entries = null, string[] files = null, string accept = null, string button = null)
 		{
-			Answer<object>(() => { action(); return null; }, entries, files, accept);
+			Answer<object>(() => { action(); return null; }, entries, files, accept, button);
 		}
 
 		private static IEnumerable<Control> All(Control parent)

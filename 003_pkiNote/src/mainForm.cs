@@ -897,7 +897,6 @@ namespace pkiNote
             // miCertificatesFriendsClear
             // 
             this.miCertificatesFriendsClear.Name = "miCertificatesFriendsClear";
-            this.miCertificatesFriendsClear.ShortcutKeys = System.Windows.Forms.Keys.F12;
             this.miCertificatesFriendsClear.Size = new System.Drawing.Size(183, 24);
             this.miCertificatesFriendsClear.Text = "&Clear";
             this.miCertificatesFriendsClear.Click += new System.EventHandler(this.miCertificatesFriendsClear_Click);
@@ -1208,8 +1207,27 @@ namespace pkiNote
             textProtectionMonoControl.InitControl(false);
         }
 
-        private void mainForm_FormClosing(object sender, EventArgs e)
+        private void mainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // No keeps the program open.
+            if (MessageBox.Show(Properties.Resources.MSG_APP_QUIT, Properties.Resources.MSG_APP_QUIT_TITLE,
+                MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            {
+                e.Cancel = true;
+                return;
+            }
+
+            if (_changedContent &&
+                MessageBox.Show(Properties.Resources.MSG_APP_SAVE, Properties.Resources.MSG_APP_SAVE_TITLE,
+                MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            {
+                // With no file name yet, the Save dialog is shown. Otherwise the current file
+                // is overwritten.
+                if (string.IsNullOrEmpty(_fileName))
+                    SaveContentToFile(null);
+                else SaveContentToFile(_fileName);
+            }
+
             // Settings and the certificate selections are saved on every close, whatever the
             // reason for closing.
             ParametersSave();
@@ -1222,6 +1240,12 @@ namespace pkiNote
         private void miFileNew_Click(object sender, EventArgs e)
         {
             SaveContentToFile(null);
+            _fileName = null;
+            Text = _baseTitle;
+            // Clearing the view shows the plain text when another view was on show, so it runs
+            // until the editor is empty.
+            while (!string.IsNullOrEmpty(textProtectionMonoControl.Content))
+                textProtectionMonoControl.ClearTextBox(false);
             _changedContent = false;
         }
 
@@ -1507,6 +1531,7 @@ namespace pkiNote
                 _st.lineSize = (int)_optionsForm.numLineSize.Value;
                 _st.outputType = _optionsForm.cbOutputType.SelectedIndex;
                 SetOuputTextParams();
+                CertificateListMessage(0);
             }
         }
 
@@ -1718,7 +1743,8 @@ namespace pkiNote
             miEditDelete.Enabled = textState.ContentSelected;
             miFilePageSetup.Enabled =
                 miFilePrint.Enabled = miFileSaveAs.Enabled = !string.IsNullOrEmpty(textState.Content);
-            miFileSave.Enabled = _loadedContent && _changedContent;
+            // Save writes the file last opened or saved, once the text has changed.
+            miFileSave.Enabled = !string.IsNullOrEmpty(_fileName) && _changedContent;
             miEditUndo.Enabled = _changedContent;
 
             miCertificatesFriendsImport.Enabled = textState.Import;
@@ -1796,6 +1822,8 @@ namespace pkiNote
             }
 
             keyExchangeControl.KeyType = _st.keyType == 0 ? Mode.KEYTYPE.PASSWORD : Mode.KEYTYPE.CERTIFICATE;
+            miKeysFromPassword.Checked = _st.keyType == 0;
+            miKeysFromCertificates.Checked = _st.keyType != 0;
 
 
             _optionsForm.chkAddMyToFriends.Checked = _st.addMyToFriends;
@@ -1987,26 +2015,11 @@ namespace pkiNote
 
         protected override void Dispose(bool disposing)
         {
-            if (MessageBox.Show(Properties.Resources.MSG_APP_QUIT, Properties.Resources.MSG_APP_QUIT_TITLE,
-                MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (disposing && (components != null))
             {
-                if (_changedContent &&
-                    MessageBox.Show(Properties.Resources.MSG_APP_SAVE, Properties.Resources.MSG_APP_SAVE_TITLE,
-                    MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                {
-                    // With no file name yet, the Save dialog is shown. Otherwise the current file
-                    // is overwritten.
-                    if (string.IsNullOrEmpty(_fileName))
-                        SaveContentToFile(null);
-                    else SaveContentToFile(_fileName);
-                }
-
-                if (disposing && (components != null))
-                {
-                    components.Dispose();
-                }
-                base.Dispose(disposing);
+                components.Dispose();
             }
+            base.Dispose(disposing);
         }
 
         #endregion
