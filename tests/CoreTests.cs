@@ -84,6 +84,9 @@ namespace Pelteza.Tests
 			Assert.True(Core.VerifyTextSignature(Text, Convertor.SplitStringByLength(signature, 30), new SignParameters()));
 			Assert.False(Core.VerifyTextSignature(Text.Replace('n', 'm'), signature, new SignParameters()));
 			Assert.False(Core.VerifyTextSignature(Text, "just text", new SignParameters()));
+			// Base64 signature data cut short does not decode.
+			string base64 = Core.SignText(Text, new SignParameters { SignCertificate = signer });
+			Assert.False(Core.VerifyTextSignature(Text, base64.Substring(0, base64.Length - 3), new SignParameters()));
 
 			X509Certificate2 unknown = new X509Certificate2(TestHelpers.MakeCertificate("Nobody Known", "nobody@example.org").Pfx, TestHelpers.PfxPassword, X509KeyStorageFlags.Exportable);
 			string unknownSignature = Core.SignText(Text, new SignParameters { SignCertificate = unknown });

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Pelteza.Common;
 using Pelteza.Helper;
 using Pelteza.TCrypt.Controls;
 using Xunit;
@@ -12,6 +13,7 @@ namespace Pelteza.Tests
 		public void PastedTextGoesToTheStoreOfItsMarker()
 		{
 			Host.Reset(Mode.KEYTYPE.PASSWORD);
+			SessionKeysMessages.SendSessionKeysImportMessage("");
 			List<string> imported = new List<string>();
 			TcryptMessages.CertificateImportMessageEventHandler handler = text => imported.Add(text);
 			TcryptMessages.CertificateImportMessage += handler;
@@ -27,13 +29,22 @@ namespace Pelteza.Tests
 				};
 				foreach (var pair in cases)
 				{
-					Host.Editor.Content = pair.Key;
+					ClipboardCore.CopyTextToClipboad(pair.Key);
+					Host.Editor.Paste();
 					Assert.Equal(pair.Value, Host.Text.ContentType);
 					Assert.Equal(pair.Key, Host.Editor.Content);
 				}
 				Assert.Equal(new[] { "CERT:AAAA" }, imported);
 				// The other stores kept their content: the certificate can still be imported.
 				Assert.True(Host.Text.Import);
+				// The session keys reached the key exchange.
+				Assert.True(Host.KeysState.Import);
+
+				// Other text goes in at the caret, in place of the selection.
+				Host.EditorBox.Select(5, 6);
+				ClipboardCore.CopyTextToClipboad("old pal");
+				Host.Editor.Paste();
+				Assert.Equal("Dear old pal", Host.Editor.Content);
 			}
 			finally
 			{
@@ -105,6 +116,32 @@ namespace Pelteza.Tests
 
 			TestHelpers.Answer(() => TextMessages.SendTextReplaceMessage("one", "$0$", true, false));
 			Assert.Equal("$0$ two\r\nthree $0$", Host.Editor.Content);
+		}
+
+		[Fact]
+		public void EachUndoTakesBackOneEdit()
+		{
+			Host.Reset(Mode.KEYTYPE.PASSWORD);
+			foreach (string key in new[] { "a", "b", "c" })
+				Host.EditorBox.AppendText(key);
+			foreach (string before in new[] { "ab", "a", "" })
+			{
+				Host.Editor.Undo();
+				Assert.Equal(before, Host.Editor.Content);
+			}
+		}
+
+		[Fact]
+		public void LineAndColumnOfTheCaretCountFromOne()
+		{
+			Host.Reset(Mode.KEYTYPE.PASSWORD);
+			Assert.Equal((1, 1), (Host.Text.Line, Host.Text.Column));
+			Host.Editor.Content = "hello\r\nab";
+			Host.EditorBox.Select(Host.Editor.Content.Length, 0);
+			Host.Editor.InitControl();
+			Assert.Equal((2, 3), (Host.Text.Line, Host.Text.Column));
+			Host.Editor.SelectAll();
+			Assert.Equal((1, 1), (Host.Text.Line, Host.Text.Column));
 		}
 
 		[Fact]

@@ -1,3 +1,5 @@
+using System;
+
 namespace Pelteza.Helper
 {
 	public class Objects
@@ -13,20 +15,20 @@ namespace Pelteza.Helper
 		};
 
 		/// <summary>
-		/// Compares fixed-length prefixes of text. Strings shorter than the prefix length throw.
-		/// Anything that matches no prefix is treated as PLAIN.
+		/// Compares the markers with the start of text, the longer CIPHERRJN before CIPHER.
+		/// Anything that matches no marker is treated as PLAIN.
 		/// </summary>
 		public static Objects.TYPE GetObjectType(string text)
 		{
-			if (text.Substring(0, 7) == "CIPHER")
-				return Objects.TYPE.CIPHER;
-			else if (text.Substring(0, 7) == "CIPHERRJN")
+			if (text.StartsWith(Markers.CIPHERRJN, StringComparison.Ordinal))
 				return Objects.TYPE.CIPHER3DES;
-			else if (text.Substring(0, 4) == "CERT")
+			else if (text.StartsWith(Markers.CIPHER, StringComparison.Ordinal))
+				return Objects.TYPE.CIPHER;
+			else if (text.StartsWith(Markers.CERTIFICATE, StringComparison.Ordinal))
 				return Objects.TYPE.CERTIFICATE;
-			else if (text.Substring(0, 6) == "ENKEY")
+			else if (text.StartsWith(Markers.SESSIONKEYS, StringComparison.Ordinal))
 				return Objects.TYPE.ENKEYS;
-			else if (text.Substring(0, 4) == "SIGN")
+			else if (text.StartsWith(Markers.SIGNATURE, StringComparison.Ordinal))
 				return Objects.TYPE.SIGNATURE;
 			else
 				return Objects.TYPE.PLAIN;

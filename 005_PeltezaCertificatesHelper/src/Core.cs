@@ -132,14 +132,17 @@ namespace Pelteza.Cryptography
 
 		/// <summary>
 		/// The signer is looked up by serial in the address book, then in the personal store. A
-		/// text that is not a signature, or an unknown signer, gives false.
+		/// text that is not a signature, signature data that does not decode, or an unknown signer,
+		/// gives false.
 		/// </summary>
 		public static bool VerifyTextSignature(string plainText, string signature, SignParameters parameters)
 		{
 			string[] parts;
+			byte[] signed;
 			try
 			{
 				parts = Parts(signature, Markers.SIGNATURE, 3);
+				signed = Decode(parts[2]);
 			}
 			catch (FormatException)
 			{
@@ -151,7 +154,7 @@ namespace Pelteza.Cryptography
 				return false;
 
 			using (RSA rsa = certificate.GetRSAPublicKey())
-				return rsa.VerifyData(Encoding.UTF8.GetBytes(plainText), Decode(parts[2]), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+				return rsa.VerifyData(Encoding.UTF8.GetBytes(plainText), signed, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
 		}
 
 		/// <summary>

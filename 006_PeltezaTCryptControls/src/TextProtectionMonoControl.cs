@@ -71,7 +71,9 @@ namespace Pelteza.TCrypt.Controls
 			tbText.MouseDown += new MouseEventHandler(tbText_MouseDown);
 			tbText.DragEnter += new DragEventHandler(tbText_DragEnter);
 			tbText.DragDrop += new DragEventHandler(tbText_DragDrop);
-			tbText.KeyDown += new KeyEventHandler(tbText_KeyDown);
+			tbText.KeyUp += new KeyEventHandler(tbText_KeyUp);
+			// After the press, which moves the caret and ends any drag the press started.
+			tbText.MouseDown += new MouseEventHandler(tbText_KeyUp);
 
 			// content view
 			btPlain.AllowDrop = true;
@@ -107,22 +109,22 @@ namespace Pelteza.TCrypt.Controls
 			// comes from the stores through SetViewContent.
 			if (_contentType == Objects.TYPE.PLAIN)
 			{
+				// Each edit pushes a snapshot of the whole text before the change, and Undo pops
+				// from the end. The flag stops Undo's own text change from being pushed back.
+				if(!_ignoreChange && _plaintext != tbText.Text)
+				_undoStorage.Add(_plaintext);
+
 				_plaintext = tbText.Text;
 				_textPosition = tbText.SelectionStart;
 
 				_textState.ContentChanged = true;
 
-				// Each edit pushes a snapshot of the whole text after the change, and Undo pops
-				// from the end. The flag stops Undo's own text change from being pushed back.
-				if(!_ignoreChange)
-				_undoStorage.Add(tbText.Text);
-
 				InitControl(_textState.ViewMenu);
 			}
 		}
 
-		// User try to edit text by keyboard. Save current state
-		private void tbText_KeyDown(object sender, System.EventArgs e)
+		// A key or a click moved the caret or changed the text. Save current state
+		private void tbText_KeyUp(object sender, System.EventArgs e)
 		{
 			InitControl(_textState.ViewMenu);
 		}
@@ -837,8 +839,10 @@ namespace Pelteza.TCrypt.Controls
 			_textState.Content = tbText.Text;
 			_textState.ContentSelected = (!String.IsNullOrEmpty(tbText.SelectedText)) ? true : false;
 			_textState.ContentType = _contentType;
-			_textState.Line = tbText.GetLineFromCharIndex(tbText.SelectionStart) + 1;
-			_textState.Column = tbText.SelectionStart - tbText.GetFirstCharIndexOfCurrentLine() + 1;
+			// Counted from the text, since Mono counts the lines of GetLineFromCharIndex from 1.
+			string beforeCaret = tbText.Text.Substring(0, tbText.SelectionStart);
+			_textState.Line = beforeCaret.Split('\n').Length;
+			_textState.Column = beforeCaret.Length - beforeCaret.LastIndexOf('\n');
 			_textState.Email = (KeyType == Mode.KEYTYPE.CERTIFICATE) ? true : false;
 			_textState.Import = !String.IsNullOrEmpty(_certificate);
 
@@ -1177,8 +1181,17 @@ namespace Pelteza.TCrypt.Controls
 		/// </summary>
 		public void Paste()
 		{
-			// Paste
-			tbText.Text = ClipboardCore.PasteTextFromClipboad();
+			// A text that begins with a marker goes into its view, as the toolbar Paste does. Any
+			// other text goes into the plain text at the caret, in place of the selection.
+			string text = ClipboardCore.PasteTextFromClipboad();
+			if (Objects.GetObjectType(text) != Objects.TYPE.PLAIN)
+				GetContentAndView(text);
+			else
+			{
+				_contentType = Objects.TYPE.PLAIN;
+				InitControl(_textState.ViewMenu);
+				tbText.SelectedText = text;
+			}
 			InitControl(_textState.ViewMenu);
 		}
 
@@ -1552,6 +1565,7 @@ namespace Pelteza.TCrypt.Controls
 				{
 					_contentType = Objects.TYPE.ENKEYS;
 					_sessionKeys = text;
+					SessionKeysMessages.SendSessionKeysImportMessage(_sessionKeys);
 				}
 				else if (text.StartsWith("SIGN", StringComparison.Ordinal))
 				{
