@@ -1,9 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Pelteza.Certificates.Helper;
 using Pelteza.Helper;
+using Pelteza.TCrypt.Controls;
 using Xunit;
 
 namespace Pelteza.Tests
@@ -45,20 +48,116 @@ namespace Pelteza.Tests
 		}
 
 		[Fact]
+		public void OwnerNameEmailAndAddressWhereverTheyStandInTheSubject()
+		{
+			X509Certificate2 ivy = new X509Certificate2(TestHelpers.MakeCertificate(null, null, subject: "/C=US/O=Org/CN=Ivy Test").Cer);
+			Assert.Equal("CN=Ivy Test, O=Org, C=US", ivy.SubjectName.Name);
+			Assert.Equal("Ivy Test", CertificateHelper.GetCertificateOwnerName(ivy));
+
+			X509Certificate2 lee = new X509Certificate2(TestHelpers.MakeCertificate(null, null, subject: "/emailAddress=lee@example.org/CN=Lee Test/C=US").Cer);
+			Assert.Equal("C=US, CN=Lee Test, E=lee@example.org", lee.SubjectName.Name);
+			Assert.Equal("lee@example.org", CertificateHelper.GetCertificateEmail(lee));
+
+			X509Certificate2 pat = new X509Certificate2(TestHelpers.MakeCertificate(null, null, subject: "/C=FR/ST=Ile de France/L=Paris/CN=Pat Test").Cer);
+			Assert.Equal("CN=Pat Test, L=Paris, S=Ile de France, C=FR", pat.SubjectName.Name);
+			Assert.Equal("Paris,Ile de France,FR", CertificateHelper.GetCertificateAddress(pat));
+		}
+
+		[Fact]
+		public void CancelInThePfxPasswordDialogGivesNoCertificate()
+		{
+			var files = TestHelpers.MakeCertificate("Cal Cancel", "cal@example.org");
+			Assert.Null(TestHelpers.Answer(() => CertificateHelper.CertificateImportFromFile(files.Pfx), new string[] { null }));
+			// The retry after a wrong password.
+			Assert.Null(TestHelpers.Answer(() => CertificateHelper.CertificateImportPersonal(File.ReadAllBytes(files.Pfx), Convertor.ToSecureString("wrong")), new string[] { null }));
+		}
+
+		[Fact]
+		public void AnUnreadableFileIsNamedInTheImportError()
+		{
+			string missing = Path.Combine(TestHelpers.Dir, "missing.cer");
+			Exception error = TestHelpers.Answer(() => Assert.ThrowsAny<Exception>(() => CertificateHelper.CertificatesListImport(new[] { missing })));
+			Assert.StartsWith("Error import cerificate missing.cer from file " + missing + ":", error.Message);
+		}
+
+		[Fact]
 		public void CertificatesSentByEmailReachTheOutboxAsAttachment()
 		{
 			var me = TestHelpers.MakeCertificate("Carol Mail", "carol@example.org");
 			var friend = TestHelpers.MakeCertificate("Dave Mail", "dave@example.org");
+			X509Certificate2 mine = new X509Certificate2(me.Cer);
 			TestHelpers.TakeMail();
-
-			CertificateHelper.CertificatesSendByEmail(
-				new X509Certificate2Collection(new X509Certificate2(me.Cer)),
-				new X509Certificate2Collection(new X509Certificate2(friend.Cer)));
+			List<string> log = new List<string>();
+			TcryptMessages.LogMessageEventHandler handler = (type, message) => log.Add(message);
+			TcryptMessages.LogMessage += handler;
+			try
+			{
+				CertificateHelper.CertificatesSendByEmail(
+					new X509Certificate2Collection(mine),
+					new X509Certificate2Collection(new X509Certificate2(friend.Cer)));
+				CertificateHelper.CertificateDownload(new Uri(friend.Cer));
+			}
+			finally
+			{
+				TcryptMessages.LogMessage -= handler;
+			}
 
 			string mail = TestHelpers.TakeMail().Single();
 			Assert.Contains("To: dave@example.org", mail);
 			Assert.Contains("Subject: EMAILED CERIFICATE", mail);
-			Assert.Contains("Carol Mail.cer", mail);
+			string attachment = mail.Split('\n').Single(line => line.StartsWith("Attachment: ")).Substring(12);
+			Assert.Equal(Path.Combine(Path.GetTempPath(), "Carol Mail.cer"), attachment);
+			Assert.Equal(mine.RawData, File.ReadAllBytes(attachment));
+			Assert.Contains(log, line => line.StartsWith("Send certificate to dave@example.org") && line.EndsWith("Certificate of Carol Mail; Serial number: " + mine.SerialNumber));
+			Assert.Contains("Download certificate from " + new Uri(friend.Cer), log);
+		}
+
+		[Fact]
+		public void ObjectTypeFollowsTheMarkerAtTheStart()
+		{
+			Assert.Equal(Objects.TYPE.CIPHER, Objects.GetObjectType("CIPHER:QUJD"));
+			Assert.Equal(Objects.TYPE.CIPHER3DES, Objects.GetObjectType("CIPHERRJN:QUJD"));
+			Assert.Equal(Objects.TYPE.ENKEYS, Objects.GetObjectType("ENKEY:01:QUJD"));
+			Assert.Equal(Objects.TYPE.CERTIFICATE, Objects.GetObjectType("CERT:QUJD"));
+			Assert.Equal(Objects.TYPE.SIGNATURE, Objects.GetObjectType("SIGN:01:QUJD"));
+			Assert.Equal(Objects.TYPE.PLAIN, Objects.GetObjectType("Dear friend"));
+		}
+
+		[Fact]
+		public void RecentNameAddedAgainLosesNoEntry()
+		{
+			Recent recent = new Recent { MaxRecent = 3 };
+			foreach (string name in new[] { "one", "two", "three", "four", "three" })
+				recent.Add(name);
+			Assert.Equal(new[] { "two", "three", "four" }, recent.CurrentRecent.Cast<string>());
+		}
+
+		[Fact]
+		public void InformationAndWarningMessagesHaveTheirOwnTitleAndIcon()
+		{
+			TestHelpers.Boxes.Clear();
+			TestHelpers.Answer(() => UserMessage.InformationMessage("Done."));
+			TestHelpers.Answer(() => UserMessage.WarningMessage("Careful."));
+			Assert.Equal(new[] { "Information Information", "Warning Warning" }, TestHelpers.Boxes);
+		}
+
+		[Fact]
+		public void StoreListShowsTheCommonNameAndViewFollowsTheSelection()
+		{
+			X509Certificate2 olga = new X509Certificate2(TestHelpers.MakeCertificate("Olga Other", "olga@example.org").Cer);
+			StoreHelper.StoreSaveCertificateInAddressBook(olga);
+			CertificateStoreListControl list = new CertificateStoreListControl();
+			new System.Windows.Forms.Form { Controls = { list } }.Show();
+			((System.Windows.Forms.TabControl)list.Controls.Find("tabStore", true)[0]).SelectedIndex = 1;
+			System.Windows.Forms.ListView others = (System.Windows.Forms.ListView)list.Controls.Find("lwOther", true)[0];
+			System.Windows.Forms.ListViewItem row = others.Items.Cast<System.Windows.Forms.ListViewItem>().Single(item => item.SubItems[2].Text == olga.SerialNumber);
+			Assert.Equal("Olga Other", row.SubItems[4].Text);
+
+			System.Windows.Forms.ToolStripMenuItem view = (System.Windows.Forms.ToolStripMenuItem)typeof(CertificateStoreListControl)
+				.GetField("cmiView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
+			Assert.False(view.Enabled);
+			row.Selected = true;
+			Assert.True(view.Enabled);
 		}
 
 		[Fact]

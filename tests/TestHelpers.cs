@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
@@ -29,6 +30,11 @@ namespace Pelteza.Tests
 		/// </summary>
 		public static readonly List<string> Errors = new List<string>();
 
+		/// <summary>
+		/// Title and icon of each message box that Answer met.
+		/// </summary>
+		public static readonly List<string> Boxes = new List<string>();
+
 		static TestHelpers()
 		{
 			Directory.CreateDirectory(Outbox);
@@ -38,15 +44,16 @@ namespace Pelteza.Tests
 
 		/// <summary>
 		/// Makes a new self-signed certificate with openssl; returns the paths of its .pfx
-		/// (password "secret") and .cer files. zeroKey: a key that Mono's store loses.
+		/// (password "secret") and .cer files. zeroKey: a key that Mono's store loses; subject:
+		/// in openssl's form, in place of name and e-mail.
 		/// </summary>
-		public static (string Pfx, string Cer) MakeCertificate(string name, string email, bool zeroKey = false)
+		public static (string Pfx, string Cer) MakeCertificate(string name, string email, bool zeroKey = false, string subject = null)
 		{
 			string file;
 			do
 			{
 				file = Path.Combine(Dir, Guid.NewGuid().ToString("N"));
-				Run("req -x509 -newkey rsa:2048 -nodes -keyout " + file + ".key -out " + file + ".crt -days 365 -subj \"/CN=" + name + "/emailAddress=" + email + "/O=Org/C=US\"");
+				Run("req -x509 -newkey rsa:2048 -nodes -keyout " + file + ".key -out " + file + ".crt -days 365 -subj \"" + (subject ?? "/CN=" + name + "/emailAddress=" + email + "/O=Org/C=US") + "\"");
 				Run("pkcs12 -export -inkey " + file + ".key -in " + file + ".crt -out " + file + ".pfx -passout pass:" + PfxPassword + " -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
 				Run("x509 -in " + file + ".crt -outform der -out " + file + ".cer");
 			}
@@ -103,6 +110,7 @@ namespace Pelteza.Tests
 				List<Form> boxes = forms.Where(f => f.GetType().Name == "MessageBoxForm").ToList();
 				foreach (Form box in boxes)
 				{
+					Boxes.Add(box.Text + " " + box.GetType().GetField("alert_type", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
 					Button named = All(box).OfType<Button>().FirstOrDefault(b => b.Text == button);
 					if (named != null)
 						named.PerformClick();

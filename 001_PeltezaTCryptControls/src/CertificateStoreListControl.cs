@@ -118,6 +118,7 @@ namespace Pelteza.TCrypt.Controls
 		
 		private void lwPersonal_SelectedIndexChanged(object sender, System.EventArgs e)
 		{   
+            cmiView.Enabled = lwPersonal.SelectedItems.Count > 0 || lwOther.SelectedItems.Count > 0;
 			// The personal certificate changes only when exactly one row is selected. With none or
 			// several selected, the previous value is kept.
 			if(lwPersonal.SelectedItems.Count == 1)
@@ -146,6 +147,7 @@ namespace Pelteza.TCrypt.Controls
 		
 		private void lwOther_SelectedIndexChanged(object sender, System.EventArgs e)
 		{   
+            cmiView.Enabled = lwPersonal.SelectedItems.Count > 0 || lwOther.SelectedItems.Count > 0;
 			// The collection is rebuilt from the current selection on every change, so it never
 			// holds certificates that are no longer selected.
 			OtherPeopleCertificates.Clear();
@@ -496,8 +498,7 @@ namespace Pelteza.TCrypt.Controls
             {
                 tslStatus.Text = Properties.Resources.STATUS_TEXT + StoreLocation.CurrentUser;
             }
-            // The View menu item's enabled state is computed only here, from the selection at the
-            // time of initialisation.
+            // The View menu item follows the selection: here and on each change of it.
             cmiView.Enabled = lwPersonal.SelectedItems.Count > 0 || lwOther.SelectedItems.Count > 0;
 			
 			UpdateCertificatesList();
@@ -561,6 +562,7 @@ namespace Pelteza.TCrypt.Controls
 					value.SubItems.Add(CertificateHelper.GetCertificateEmail(cert));					
 					value.SubItems.Add(cert.SerialNumber);					
 					value.SubItems.Add(CertificateHelper.GetCertificateIssuerName(cert));
+					value.SubItems.Add(cert.GetNameInfo(X509NameType.SimpleName, false));
 					lwOther.Items.Add(value);
 				}
 			}

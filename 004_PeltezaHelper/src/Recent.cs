@@ -35,19 +35,19 @@ namespace Pelteza.Helper
 		}
 
 		/// <summary>
-		/// Empty or null names are ignored. When the list is at MaxRecent, the oldest entry is
-		/// dropped before the duplicate check.
+		/// Empty or null names and names already in the list are ignored. When the list is at
+		/// MaxRecent, the oldest entry is dropped to make room for a new name.
 		/// </summary>
 		public void Add(string name)
 		{
 			if (!string.IsNullOrEmpty(name))
 			{
-				if (this._currentRecent.Count >= _max )
-				{
-					this._currentRecent.RemoveAt(0);
-				}
 				if(!this._currentRecent.Contains(name))
 				{
+					if (this._currentRecent.Count >= _max )
+					{
+						this._currentRecent.RemoveAt(0);
+					}
 					this._currentRecent.Add(name);
 				}
 			}

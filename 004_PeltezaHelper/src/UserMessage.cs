@@ -23,7 +23,7 @@ namespace Pelteza.Helper
         /// <param name="information">information to be displayed</param>
         public static void InformationMessage(string information)
         {
-            MessageBox.Show(information, Resources.WARN_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(information, Resources.INFO_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Pelteza.Helper
         /// <param name="warning">warning to be displayed</param>
         public static void WarningMessage(string warning)
         {
-            MessageBox.Show(warning, Resources.INFO_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(warning, Resources.WARN_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 	}
 }

@@ -45,12 +45,11 @@ namespace Pelteza.Certificates.Helper
             string[] mycert = (certificate.SubjectName.Name).Split(new char[] { ',' });
             foreach (string aa in mycert)
             {
-                if (aa.Contains("CN="))
+                if (aa.Trim().StartsWith("CN="))
                 {
-                    // Drops the first four characters, so the segment " CN=Test User", with the
-                    // space left after the comma, gives "Test User". The first segment containing
-                    // CN= wins; null when none does.
-                    ownerName = aa.Substring(4, aa.Length - 4);
+                    // The trimmed segment after CN=, wherever it stands: " CN=Test User" gives
+                    // "Test User". The first segment starting with CN= wins; null when none does.
+                    ownerName = aa.Trim().Substring(3);
                     break;
                 }
             }
@@ -75,15 +74,13 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            // Split on spaces, not commas, so each segment keeps the comma that followed it in the
-            // name.
-            string[] mycert = (certificate.SubjectName.Name).Split(new char[] { ' ' });
+            string[] mycert = (certificate.SubjectName.Name).Split(new char[] { ',' });
             // move to email;
             foreach (string aa in mycert)
             {
-                if (aa.Contains("E="))
+                if (aa.Trim().StartsWith("E="))
                 {
-                    ownerEmail = aa.Substring(2, aa.Length - 3);
+                    ownerEmail = aa.Trim().Substring(2);
                     break;
                 }
             }
@@ -111,22 +108,22 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = (certificate.SubjectName.Name).Split(new char[] { ' ' });
+            string[] mycert = (certificate.SubjectName.Name).Split(new char[] { ',' });
             foreach (string aa in mycert)
             {
-                if (aa.Contains("L="))
+                // Same slicing as the e-mail: " L=Paris" gives "Paris". All three tests run on
+                // every segment, and a later match overwrites an earlier one.
+                if (aa.Trim().StartsWith("L="))
                 {
-                    // Same slicing as the e-mail: "L=Paris," gives "Paris". All three tests run on
-                    // every segment, and a later match overwrites an earlier one.
-                    local = aa.Substring(2, aa.Length - 3);
+                    local = aa.Trim().Substring(2);
                 }
-                if (aa.Contains("S="))
+                if (aa.Trim().StartsWith("S="))
                 {
-                    province = aa.Substring(2, aa.Length - 3);
+                    province = aa.Trim().Substring(2);
                 }
-                if (aa.Contains("C="))
+                if (aa.Trim().StartsWith("C="))
                 {
-                    country = aa.Substring(2, aa.Length - 3);
+                    country = aa.Trim().Substring(2);
                 }
             }
 
@@ -280,8 +277,9 @@ namespace Pelteza.Certificates.Helper
             if (isPersonalCert)
             {
                 SecureString pass = Password.GetPassword(Certificates.Helper.Resources.PSV_TITLE, Certificates.Helper.Resources.PSW_NAME, 1, 256);
-                // An empty password ends the PFX branch with a null result and no message.
-                if (pass.Length > 0)
+                // An empty password or Cancel (null) ends the PFX branch with a null result and no
+                // message.
+                if (pass != null && pass.Length > 0)
                 {
                     try
                     {
@@ -346,7 +344,7 @@ namespace Pelteza.Certificates.Helper
                 }
                 catch (Exception ex)
                 {
-                    throw new Exception(string.Format(Certificates.Helper.Resources.ERROR_CERT_FROM_FILE, fileName, ex.Message));
+                    throw new Exception(string.Format(Certificates.Helper.Resources.ERROR_CERT_FROM_FILE, System.IO.Path.GetFileName(fileName), fileName, ex.Message));
                 }
             }
             return returnCerts;
@@ -521,9 +519,9 @@ namespace Pelteza.Certificates.Helper
                 if (returnCert == null)
                 {
                     SecureString pass = Password.GetPassword(Certificates.Helper.Resources.PSV_TITLE, Certificates.Helper.Resources.PSW_NAME, 1, 256);
-                    // An empty entry leaves returnCert null, which the caller receives as null
-                    // rather than as an exception.
-                    if (pass.Length > 0)
+                    // An empty entry or Cancel leaves returnCert null, which the caller receives
+                    // as null rather than as an exception.
+                    if (pass != null && pass.Length > 0)
                     {
                         try
                         {
@@ -602,9 +600,7 @@ namespace Pelteza.Certificates.Helper
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_URI_EMPTY);
             }
 
-            // GetTempPath already ends with a separator, so the path carries a doubled backslash,
-            // which Windows file calls accept. DownloadFile overwrites any earlier file of the
-            // same name.
+            // DownloadFile overwrites any earlier file of the same name in the temp folder.
             try
             {
                 // The last path segment names the temp file, and its extension decides CER or PFX
@@ -616,7 +612,7 @@ namespace Pelteza.Certificates.Helper
                 string fileName = url.Segments[url.Segments.Length - 1];
 
                 // get file path in temp directory
-                string fullFileName = System.IO.Path.GetTempPath() + @"\" + fileName;
+                string fullFileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), fileName);
 
                 // download file to fullFileName
                 client.DownloadFile(url, fullFileName);
@@ -626,7 +622,7 @@ namespace Pelteza.Certificates.Helper
                 {
                     // The downloaded file is not removed after import and stays in the temp
                     // folder.
-                    TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, Certificates.Helper.Resources.LOG_INFO_DOWNLOAD + url.ToString());
+                    TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Certificates.Helper.Resources.LOG_INFO_DOWNLOAD, url));
                     return CertificateImportFromFile(fullFileName);
                 }
                 else
@@ -689,7 +685,7 @@ namespace Pelteza.Certificates.Helper
                     // The temp file is named after the owner: owner "A/B" gives "A_B.cer". Two
                     // certificates with the same owner share a path, and the later write replaces
                     // the earlier file.
-                    string fullfilename = System.IO.Path.GetTempPath() + @"\" + ToFileName(name) + "." + Certificates.Helper.Resources.CERTFILE_EXT_CER;
+                    string fullfilename = System.IO.Path.Combine(System.IO.Path.GetTempPath(), ToFileName(name)) + "." + Certificates.Helper.Resources.CERTFILE_EXT_CER;
                     if (File.Exists(fullfilename))
                     {
                         File.Delete(fullfilename);
@@ -702,7 +698,7 @@ namespace Pelteza.Certificates.Helper
                         // Each attachment is logged as sent before SendMailPopup runs.
                         mapiOut.AddAttachment(fullfilename);
                         // SendLog
-                        TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Certificates.Helper.Resources.LOG_INFO_EMAIL, name, item.SerialNumber, s_To));
+                        TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Certificates.Helper.Resources.LOG_INFO_EMAIL, name, s_To, item.SerialNumber));
                     }
                     
                 }
