@@ -118,7 +118,7 @@ namespace Pelteza.TCrypt.Controls
 		
 		private void lwPersonal_SelectedIndexChanged(object sender, System.EventArgs e)
 		{   
-            cmiView.Enabled = lwPersonal.SelectedItems.Count > 0 || lwOther.SelectedItems.Count > 0;
+			cmiView.Enabled = lwPersonal.SelectedItems.Count > 0 || lwOther.SelectedItems.Count > 0;
 			// The personal certificate changes only when exactly one row is selected. With none or
 			// several selected, the previous value is kept.
 			if(lwPersonal.SelectedItems.Count == 1)
@@ -147,7 +147,7 @@ namespace Pelteza.TCrypt.Controls
 		
 		private void lwOther_SelectedIndexChanged(object sender, System.EventArgs e)
 		{   
-            cmiView.Enabled = lwPersonal.SelectedItems.Count > 0 || lwOther.SelectedItems.Count > 0;
+			cmiView.Enabled = lwPersonal.SelectedItems.Count > 0 || lwOther.SelectedItems.Count > 0;
 			// The collection is rebuilt from the current selection on every change, so it never
 			// holds certificates that are no longer selected.
 			OtherPeopleCertificates.Clear();
