@@ -1223,9 +1223,7 @@ namespace pkiNote
             {
                 // With no file name yet, the Save dialog is shown. Otherwise the current file
                 // is overwritten.
-                if (string.IsNullOrEmpty(_fileName))
-                    SaveContentToFile(null);
-                else SaveContentToFile(_fileName);
+                SaveContentToFile(_fileName);
             }
 
             // Settings and the certificate selections are saved on every close, whatever the

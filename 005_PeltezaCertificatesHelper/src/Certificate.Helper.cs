@@ -42,14 +42,14 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = (certificate.SubjectName.Name).Split(new char[] { ',' });
+            string[] mycert = Array.ConvertAll((certificate.SubjectName.Name).Split(new char[] { ',' }), part => part.Trim());
             foreach (string aa in mycert)
             {
-                if (aa.Trim().StartsWith("CN="))
+                if (aa.StartsWith("CN="))
                 {
-                    // The trimmed segment after CN=, wherever it stands: " CN=Test User" gives
+                    // The trimmed segment after CN=, wherever it stands: "CN=Test User" gives
                     // "Test User". The first segment starting with CN= wins; null when none does.
-                    ownerName = aa.Trim().Substring(3);
+                    ownerName = aa.Substring(3);
                     break;
                 }
             }
@@ -74,13 +74,13 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = (certificate.SubjectName.Name).Split(new char[] { ',' });
+            string[] mycert = Array.ConvertAll((certificate.SubjectName.Name).Split(new char[] { ',' }), part => part.Trim());
             // move to email;
             foreach (string aa in mycert)
             {
-                if (aa.Trim().StartsWith("E="))
+                if (aa.StartsWith("E="))
                 {
-                    ownerEmail = aa.Trim().Substring(2);
+                    ownerEmail = aa.Substring(2);
                     break;
                 }
             }
@@ -108,22 +108,22 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = (certificate.SubjectName.Name).Split(new char[] { ',' });
+            string[] mycert = Array.ConvertAll((certificate.SubjectName.Name).Split(new char[] { ',' }), part => part.Trim());
             foreach (string aa in mycert)
             {
-                // Same slicing as the e-mail: " L=Paris" gives "Paris". All three tests run on
+                // Same slicing as the e-mail: "L=Paris" gives "Paris". All three tests run on
                 // every segment, and a later match overwrites an earlier one.
-                if (aa.Trim().StartsWith("L="))
+                if (aa.StartsWith("L="))
                 {
-                    local = aa.Trim().Substring(2);
+                    local = aa.Substring(2);
                 }
-                if (aa.Trim().StartsWith("S="))
+                if (aa.StartsWith("S="))
                 {
-                    province = aa.Trim().Substring(2);
+                    province = aa.Substring(2);
                 }
-                if (aa.Trim().StartsWith("C="))
+                if (aa.StartsWith("C="))
                 {
-                    country = aa.Trim().Substring(2);
+                    country = aa.Substring(2);
                 }
             }
 
