@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Pelteza.Common;
 using Pelteza.Helper;
 using Pelteza.TCrypt.Controls;
@@ -142,6 +145,40 @@ namespace Pelteza.Tests
 			Assert.Equal((2, 3), (Host.Text.Line, Host.Text.Column));
 			Host.Editor.SelectAll();
 			Assert.Equal((1, 1), (Host.Text.Line, Host.Text.Column));
+		}
+
+		[Fact]
+		public void DragOntoTrashEmptiesTheStoreOnShowAndAPressRefreshesTheLine()
+		{
+			Host.Reset(Mode.KEYTYPE.PASSWORD);
+			Host.Editor.Content = "hello\r\nab";
+			Host.Editor.EncryptPassword = Convertor.ToSecureString("pass");
+			Host.Editor.Encrypt();
+			Assert.Equal(Objects.TYPE.CIPHER, Host.Text.ContentType);
+
+			// Under Mono the drop onto Trash arrives after DoDragDrop has returned.
+			Press();
+			Host.Editor.Trash();
+			Host.Click(Host.Editor, "btCipher");
+			Assert.Equal(Objects.TYPE.PLAIN, Host.Text.ContentType);
+
+			Host.EditorBox.Select(Host.Editor.Content.Length, 0);
+			Host.Editor.InitControl();
+			Assert.Equal(2, Host.Text.Line);
+			Press();
+			Assert.Equal(1, Host.Text.Line);
+		}
+
+		// A left press at the start of the editor box, as the mouse gives it. The drag it starts
+		// is ended by an Escape posted before, as Mono's drag loop takes it.
+		private static void Press()
+		{
+			Assembly forms = typeof(Control).Assembly;
+			forms.GetType("System.Windows.Forms.XplatUI").GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
+				.First(m => m.Name == "PostMessage" && m.GetParameters().Length == 4)
+				.Invoke(null, new object[] { Host.EditorBox.Handle, Enum.Parse(forms.GetType("System.Windows.Forms.Msg"), "WM_KEYDOWN"), (IntPtr)Keys.Escape, IntPtr.Zero });
+			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(Host.EditorBox, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
 		}
 
 		[Fact]

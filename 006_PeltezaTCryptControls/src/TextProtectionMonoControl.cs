@@ -68,12 +68,13 @@ namespace Pelteza.TCrypt.Controls
 
 			// plaintext events
 			tbText.AllowDrop = true;
+			// Before the drag start below: the box has already moved the caret, and the drag type
+			// that tbText_MouseDown sets then stays until the drop.
+			tbText.MouseDown += new MouseEventHandler(tbText_KeyUp);
 			tbText.MouseDown += new MouseEventHandler(tbText_MouseDown);
 			tbText.DragEnter += new DragEventHandler(tbText_DragEnter);
 			tbText.DragDrop += new DragEventHandler(tbText_DragDrop);
 			tbText.KeyUp += new KeyEventHandler(tbText_KeyUp);
-			// After the press, which moves the caret and ends any drag the press started.
-			tbText.MouseDown += new MouseEventHandler(tbText_KeyUp);
 
 			// content view
 			btPlain.AllowDrop = true;
@@ -320,8 +321,8 @@ namespace Pelteza.TCrypt.Controls
 							break;
 					}
 
-					// DoDragDrop blocks until the drop ends, so a drop onto this control's own
-					// targets runs its handler while _dragType still holds the value set above.
+					// Under Mono DoDragDrop returns before the drop's handler runs, which then
+					// reads the _dragType set above, as no refresh follows this handler.
 					tbText.DoDragDrop(tbText.Text, DragDropEffects.Copy);
 				}
 			}
