@@ -42,7 +42,7 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = Array.ConvertAll((certificate.SubjectName.Name).Split(new char[] { ',' }), part => part.Trim());
+            string[] mycert = SubjectParts(certificate);
             foreach (string aa in mycert)
             {
                 if (aa.StartsWith("CN="))
@@ -54,6 +54,12 @@ namespace Pelteza.Certificates.Helper
                 }
             }
             return ownerName;
+        }
+
+        // The comma-separated parts of the subject name, each without the spaces around it
+        private static string[] SubjectParts(X509Certificate2 certificate)
+        {
+            return Array.ConvertAll((certificate.SubjectName.Name).Split(new char[] { ',' }), part => part.Trim());
         }
 
         /// <summary>
@@ -74,7 +80,7 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = Array.ConvertAll((certificate.SubjectName.Name).Split(new char[] { ',' }), part => part.Trim());
+            string[] mycert = SubjectParts(certificate);
             // move to email;
             foreach (string aa in mycert)
             {
@@ -108,7 +114,7 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = Array.ConvertAll((certificate.SubjectName.Name).Split(new char[] { ',' }), part => part.Trim());
+            string[] mycert = SubjectParts(certificate);
             foreach (string aa in mycert)
             {
                 // Same slicing as the e-mail: "L=Paris" gives "Paris". All three tests run on
