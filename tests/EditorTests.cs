@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -169,16 +170,51 @@ namespace Pelteza.Tests
 			Assert.Equal(1, Host.Text.Line);
 		}
 
-		// A left press at the start of the editor box, as the mouse gives it. The drag it starts
-		// is ended by an Escape posted before, as Mono's drag loop takes it.
-		private static void Press()
+		[Fact]
+		public void APressThatDoesNotMoveLeavesTheStoreOnShow()
+		{
+			Host.Reset(Mode.KEYTYPE.PASSWORD);
+			// Above the program's window, which other tests leave open, as the pointer finds the box.
+			Host.Form.BringToFront();
+			Host.Editor.Content = "hello\r\nab";
+			Host.Editor.EncryptPassword = Convertor.ToSecureString("pass");
+			// A drag that moves onto the box and is released there: Mono keeps its data.
+			Cursor.Position = Point.Empty;
+			Application.DoEvents();
+			DragEventHandler release = (sender, e) => Post("WM_LBUTTONUP");
+			Host.EditorBox.DragEnter += release;
+			Press(null);
+			Host.EditorBox.DragEnter -= release;
+			Application.DoEvents();
+			Host.Editor.Encrypt();
+			string cipher = Host.Editor.Content;
+
+			// A click: the press is released without moving.
+			Press("WM_LBUTTONUP");
+			Assert.Equal(cipher, Host.Editor.Content);
+		}
+
+		// A left press at the start of the editor box, as the mouse gives it. The message that
+		// ends the drag it starts is posted before, as Mono's drag loop takes it at once; with
+		// none, the caller posts it. The pointer is moved there only when it is elsewhere.
+		private static void Press(string end = "WM_KEYDOWN")
+		{
+			Point start = Host.EditorBox.PointToScreen(new Point(2, 2));
+			if (Cursor.Position != start)
+				Cursor.Position = start;
+			if (end != null)
+				Post(end);
+			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(Host.EditorBox, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+		}
+
+		// Posts a message to the editor box; a key press is one of Escape.
+		private static void Post(string message)
 		{
 			Assembly forms = typeof(Control).Assembly;
 			forms.GetType("System.Windows.Forms.XplatUI").GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
 				.First(m => m.Name == "PostMessage" && m.GetParameters().Length == 4)
-				.Invoke(null, new object[] { Host.EditorBox.Handle, Enum.Parse(forms.GetType("System.Windows.Forms.Msg"), "WM_KEYDOWN"), (IntPtr)Keys.Escape, IntPtr.Zero });
-			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(Host.EditorBox, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+				.Invoke(null, new object[] { Host.EditorBox.Handle, Enum.Parse(forms.GetType("System.Windows.Forms.Msg"), message), message == "WM_KEYDOWN" ? (IntPtr)Keys.Escape : IntPtr.Zero, IntPtr.Zero });
 		}
 
 		[Fact]

@@ -51,6 +51,7 @@ namespace Pelteza.TCrypt.Controls
 		private Match match;
 		private bool _ignoreChange;
 		private DRAGDROP.DRAGTYPE _dragType = DRAGDROP.DRAGTYPE.UNKNOWN;
+		private bool _inOwnDrag;
 		private string _recipientsEmails = "";
 		private string _plaintext = "";
 		private string _ciphertext = "";
@@ -322,8 +323,13 @@ namespace Pelteza.TCrypt.Controls
 					}
 
 					// Under Mono DoDragDrop returns before the drop's handler runs, which then
-					// reads the _dragType set above, as no refresh follows this handler.
+					// reads the _dragType set above, as no refresh follows this handler. A drop
+					// onto this box inside DoDragDrop is ignored: under Mono a press that does
+					// not move ends in one that carries the previous drag's data, and on .NET it
+					// would only bring back the text the box already holds.
+					_inOwnDrag = true;
 					tbText.DoDragDrop(tbText.Text, DragDropEffects.Copy);
+					_inOwnDrag = false;
 				}
 			}
 		}
@@ -344,6 +350,9 @@ namespace Pelteza.TCrypt.Controls
 
 		private void tbText_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
+			if (_inOwnDrag)
+				return;
+
 			try
 			{
 				switch (_dragType)
