@@ -161,6 +161,30 @@ namespace Pelteza.Tests
 		}
 
 		[Fact]
+		public void SerialsDroppedOntoTheOtherPeopleListGoIntoTheAddressBook()
+		{
+			X509Certificate2 mine = TestHelpers.MakePersonal("Dora Drag", "dora@example.org");
+			CertificateStoreListControl list = new CertificateStoreListControl();
+			System.Windows.Forms.ListView others = (System.Windows.Forms.ListView)list.Controls.Find("lwOther", true)[0];
+			// A file drag that went before does not decide the type of the serial drag.
+			Drag(others, "OnDragEnter", new System.Windows.Forms.DataObject(System.Windows.Forms.DataFormats.FileDrop, new[] { "a.cer" }));
+			// The text of a drag from the personal list: each serial followed by ':'.
+			System.Windows.Forms.DataObject serials = new System.Windows.Forms.DataObject(System.Windows.Forms.DataFormats.Text, mine.SerialNumber + ":");
+			Assert.Equal(System.Windows.Forms.DragDropEffects.Copy, Drag(others, "OnDragEnter", serials));
+			Drag(others, "OnDragDrop", serials);
+			Assert.NotNull(StoreHelper.StoreGetAddressBookBySerial(mine.SerialNumber));
+			Assert.Contains(others.Items.Cast<System.Windows.Forms.ListViewItem>(), item => item.SubItems[2].Text == mine.SerialNumber);
+		}
+
+		// Raises a drag event on the list as the drag and drop of the system does; returns the effect.
+		private static System.Windows.Forms.DragDropEffects Drag(System.Windows.Forms.Control target, string raise, System.Windows.Forms.IDataObject data)
+		{
+			System.Windows.Forms.DragEventArgs e = new System.Windows.Forms.DragEventArgs(data, 0, 0, 0, System.Windows.Forms.DragDropEffects.Copy, System.Windows.Forms.DragDropEffects.None);
+			typeof(System.Windows.Forms.Control).GetMethod(raise, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(target, new object[] { e });
+			return e.Effect;
+		}
+
+		[Fact]
 		public void SmimeTextGivesTheCmsBack()
 		{
 			byte[] cms = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();

@@ -109,7 +109,8 @@ namespace Pelteza.TCrypt.Controls
 			this.lwOther.MouseDown += new MouseEventHandler( lwOther_MouseDown );
 			this.lwOther.MouseMove += new MouseEventHandler( lwOther_MouseMove );
 
-			// Any store message broadcast through TcryptMessages reloads this control's lists.
+			// Any store message broadcast through TcryptMessages reloads this control's lists, until
+			// the control is disposed.
 			TcryptMessages.StoreMessageUpdate += new TcryptMessages.StoreMessageUpdateEventHandler(StoreMessageUpdate);
 			
 			// By default create OtherPeopleCertificates collection
@@ -231,8 +232,8 @@ namespace Pelteza.TCrypt.Controls
 
 		private void lwPersonal_DragEnter(object sender, DragEventArgs e)
 		{		    
-			// Only file drops are accepted. Any other data gets DragDropEffects.None, and the drag
-			// type switches to certificate file for the following drop.
+			// Files and the serial-number text of a list drag are accepted, each setting the drag
+			// type for the following drop. Any other data gets DragDropEffects.None.
 			if( e.Data.GetDataPresent(DataFormats.FileDrop) )
             {
                 // Find files dropped
@@ -240,6 +241,11 @@ namespace Pelteza.TCrypt.Controls
                 // Depending on data set effect
                 e.Effect = DragDropEffects.Copy;
             }
+			else if( e.Data.GetDataPresent(DataFormats.Text) )
+			{
+				_dragType = DRAGTYPE.SERIAL;
+				e.Effect = DragDropEffects.Copy;
+			}
 			else
             {
                 e.Effect = DragDropEffects.None;
@@ -254,7 +260,8 @@ namespace Pelteza.TCrypt.Controls
 				switch(_dragType)
 				{
 					case DRAGTYPE.SERIAL:	
-						string sSerial = e.Data.GetData( DataFormats.Text ).ToString();						
+						// The first serial of the "01A2:03B4:" text that a list drag carries
+						string sSerial = e.Data.GetData( DataFormats.Text ).ToString().Split(':')[0];
 						cert = StoreHelper.StoreGetBySerial(sSerial);
 						break;
 					case DRAGTYPE.CERTIFICATEFILE:
@@ -273,8 +280,9 @@ namespace Pelteza.TCrypt.Controls
 					UpdateCertificatesList();
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				UserMessage.ErrorMessage(ex.Message);
 			}
 		}
 
@@ -295,7 +303,8 @@ namespace Pelteza.TCrypt.Controls
 
 		private void lwOther_MouseMove( object sender, MouseEventArgs e)
 		{
-			if( e.Button != MouseButtons.Left )
+			// As in the personal list: a selection, and a move of more than 5 pixels from the press
+			if( e.Button != MouseButtons.Left || lwOther.SelectedItems.Count == 0 || ( Math.Abs(e.X - _iDragX) <= 5 && Math.Abs(e.Y - _iDragY) <= 5 ) )
 			{
 				return;
 			}
@@ -317,6 +326,11 @@ namespace Pelteza.TCrypt.Controls
 				// Find files dropped
 				_dragType = DRAGTYPE.CERTIFICATEFILE;
 				// Depending on data set effect
+				e.Effect = DragDropEffects.Copy;
+			}
+			else if( e.Data.GetDataPresent(DataFormats.Text) )
+			{
+				_dragType = DRAGTYPE.SERIAL;
 				e.Effect = DragDropEffects.Copy;
 			}
 			else
@@ -360,8 +374,9 @@ namespace Pelteza.TCrypt.Controls
 						break;
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				UserMessage.ErrorMessage(ex.Message);
 			}
 			// This refresh sits outside the try, so the list reloads even when an import failed
 			// part way.
@@ -645,6 +660,8 @@ namespace Pelteza.TCrypt.Controls
 			{
 				components.Dispose();
 			}
+			if(disposing)
+				TcryptMessages.StoreMessageUpdate -= new TcryptMessages.StoreMessageUpdateEventHandler(StoreMessageUpdate);
 			base.Dispose( disposing );
 		}
 
