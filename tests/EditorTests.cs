@@ -98,6 +98,12 @@ namespace Pelteza.Tests
 			Host.Editor.Trash();
 			Assert.Equal(Objects.TYPE.PLAIN, Host.Text.ContentType);
 			Assert.Equal("I agree.", Host.Editor.Content);
+
+			// A signature without a signer serial is shown as a verify error.
+			TestHelpers.Errors.Clear();
+			Host.Editor.Content = "SIGN::QUJD";
+			TestHelpers.Answer(() => Host.Editor.VerifySignature());
+			Assert.StartsWith("Cannot verify the signature: ", Assert.Single(TestHelpers.Errors));
 		}
 
 		[Fact]
@@ -120,6 +126,27 @@ namespace Pelteza.Tests
 
 			TestHelpers.Answer(() => TextMessages.SendTextReplaceMessage("one", "$0$", true, false));
 			Assert.Equal("$0$ two\r\nthree $0$", Host.Editor.Content);
+
+			// Find Next in a text that became shorter than the last match's place finds nothing,
+			// and the next find starts again from the top.
+			TestHelpers.Answer(() => TextMessages.SendTextFindMessage("two", false));
+			Host.Editor.Content = "two";
+			TestHelpers.Answer(() => TextMessages.SendTextFindMessage("two", false));
+			TestHelpers.Answer(() => TextMessages.SendTextFindMessage("two", false));
+			Assert.Equal("two", Host.EditorBox.SelectedText);
+		}
+
+		[Fact]
+		public void DisposedControlsNoLongerHearTheMessages()
+		{
+			Control[] controls = { new TextProtectionMonoControl(), new CertificateStoreListControl() };
+			foreach (Control control in controls)
+				control.Dispose();
+			IEnumerable<object> listeners = new[] { typeof(TcryptMessages), typeof(TextMessages), typeof(SessionKeysMessages) }
+				.SelectMany(hub => hub.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+				.Select(field => field.GetValue(null)).OfType<Delegate>()
+				.SelectMany(handlers => handlers.GetInvocationList()).Select(handler => handler.Target);
+			Assert.DoesNotContain(listeners, controls.Contains);
 		}
 
 		[Fact]

@@ -425,8 +425,9 @@ namespace Pelteza.TCrypt.Controls
 
 				InitControl(_textState.ViewMenu);
 			}
-			catch
+			catch (Exception msg)
 			{
+				UserMessage.ErrorMessage(msg.Message);
 			}
 		}
 
@@ -1008,17 +1009,24 @@ namespace Pelteza.TCrypt.Controls
 		{
 			// Verify text
 			SignParameters signParameters = new SignParameters();
-			// Not gated by _textState.Verify and not wrapped in a try. An exception from the
-			// verification or from GetCertificateFromSignature goes to the caller.
-			if (Cryptography.Core.VerifyTextSignature(_plaintext, _signature, signParameters))
+			// Not gated by _textState.Verify. An exception from the verification or from
+			// GetCertificateFromSignature is shown as a verify error.
+			try
 			{
-				// The form receives null when neither store holds a certificate with the serial
-				// from the signature.
-				signatureForm signatureForm = new signatureForm(GetCertificateFromSignature(_signature, _format));
-				signatureForm.Show();
+				if (Cryptography.Core.VerifyTextSignature(_plaintext, _signature, signParameters))
+				{
+					// The form receives null when neither store holds a certificate with the serial
+					// from the signature.
+					signatureForm signatureForm = new signatureForm(GetCertificateFromSignature(_signature, _format));
+					signatureForm.Show();
+				}
+				else
+					UserMessage.WarningMessage(Resources.MSG_VERIFY_BAD);
 			}
-			else
-				UserMessage.WarningMessage(Resources.MSG_VERIFY_BAD);
+			catch (Exception msg)
+			{
+				UserMessage.ErrorMessage(Resources.MSG_ERROR_VERIFY + msg.Message);
+			}
 		}
 
 		/// <summary>
@@ -1464,7 +1472,8 @@ namespace Pelteza.TCrypt.Controls
 				isFirstFind = false;
 			}
 			else
-				match = regex.Match(tbText.Text, match.Index + 1);
+				// A text shortened since the last match is searched from its end, which finds nothing.
+				match = regex.Match(tbText.Text, Math.Min(match.Index + 1, tbText.Text.Length));
 
 			// Match and selection
 			if (match.Success)
@@ -1649,6 +1658,16 @@ namespace Pelteza.TCrypt.Controls
 		{
 			if (disposing && components != null)
 				components.Dispose();
+			// The messages stop reaching a disposed control.
+			if (disposing)
+			{
+				TcryptMessages.CertificateExportMessage -= new Pelteza.Helper.TcryptMessages.CertificateExportMessageEventHandler(CertificateExportMessage);
+				SessionKeysMessages.SessionKeysExportMessage -= new SessionKeysMessages.SessionKeysExportMessageEventHandler(SessionKeysExportMessage);
+				TcryptMessages.ChangeDecryptionKeyMessage -= new Pelteza.Helper.TcryptMessages.ChangeDecryptionKeyMessageHandlerEventHandler(ChangeDecryptionKeyMessage);
+				TextMessages.TextFindMessage -= new TextMessages.TextFindMessageEventHandler(TextFindMessage);
+				TextMessages.TextReplaceMessage -= new TextMessages.TextReplaceMessageEventHandler(TextReplaceMessage);
+				TextMessages.TextGotoMessage -= new TextMessages.TextGotoMessageEventHandler(TextGotoMessage);
+			}
 
 			base.Dispose(disposing);
 		}
