@@ -20,7 +20,7 @@ public static SecureString Pin = new SecureString();
 /// </summary>
 public static SecureString  GetPassword(string title, string name , short minLen, short maxLen)
 {
-	passwordForm dialog = new passwordForm(title,name, minLen ,  maxLen);
+	using passwordForm dialog = new passwordForm(title,name, minLen ,  maxLen);
 	if (dialog.ShowDialog() == DialogResult.OK)
 		return(Psw);
 	return(null);
@@ -32,14 +32,14 @@ public static SecureString  GetPassword(string title, string name , short minLen
 /// </summary>
 public static  SecureString GetPasswordConfirm(string title, string name , string confirm , short minLen, short maxLen)
 {
-	pswconfirmForm dialog = new pswconfirmForm(title, name , confirm , minLen , maxLen);
+	using pswconfirmForm dialog = new pswconfirmForm(title, name , confirm , minLen , maxLen);
 	if (dialog.ShowDialog() == DialogResult.OK)
 		return(Psw);
 	return(null);
 }
 public static SecureString  GetPassword(string title, string name)
 {
-	passwordForm dialog = new passwordForm(title,name);
+	using passwordForm dialog = new passwordForm(title,name);
 	if (dialog.ShowDialog() == DialogResult.OK)
 		return(Psw);
 	return(null);
@@ -47,7 +47,7 @@ public static SecureString  GetPassword(string title, string name)
 
 public static SecureString  GetPasswordConfirm(string title, string name , string confirm )
 {
-	pswconfirmForm dialog = new pswconfirmForm(title, name , confirm );
+	using pswconfirmForm dialog = new pswconfirmForm(title, name , confirm );
 	if (dialog.ShowDialog() == DialogResult.OK)
 		return(Psw);
 	return(null);
@@ -55,7 +55,7 @@ public static SecureString  GetPasswordConfirm(string title, string name , strin
 
 public static SecureString  GetPassword(short minLen, short maxLen)
 {
-	passwordForm dialog = new passwordForm(minLen ,  maxLen);
+	using passwordForm dialog = new passwordForm(minLen ,  maxLen);
 	if (dialog.ShowDialog() == DialogResult.OK)
 		return(Psw);
 	return(null);
@@ -63,14 +63,14 @@ public static SecureString  GetPassword(short minLen, short maxLen)
 
 public static SecureString  GetPasswordConfirm(short minLen, short maxLen)
 {
-	pswconfirmForm dialog = new pswconfirmForm( minLen ,  maxLen);
+	using pswconfirmForm dialog = new pswconfirmForm( minLen ,  maxLen);
 	if (dialog.ShowDialog() == DialogResult.OK)
 		return(Psw);
 	return(null);
 }
 public static SecureString  GetPassword()
 {
-	passwordForm dialog = new passwordForm();
+	using passwordForm dialog = new passwordForm();
 	if (dialog.ShowDialog() == DialogResult.OK)
 		return(Psw);
 	return(null);
@@ -78,7 +78,7 @@ public static SecureString  GetPassword()
 
 public static SecureString  GetPasswordConfirm()
 {
-	pswconfirmForm dialog = new pswconfirmForm();
+	using pswconfirmForm dialog = new pswconfirmForm();
 	if (dialog.ShowDialog() == DialogResult.OK)
 		return(Psw);
 	return(null);
@@ -89,7 +89,7 @@ public static SecureString  GetPasswordConfirm()
 /// </summary>
 public static SecureString  GetIKeySoPIN()
 {
-	sopinikeyForm dialog = new sopinikeyForm();
+	using sopinikeyForm dialog = new sopinikeyForm();
 	if (dialog.ShowDialog() == DialogResult.OK)
 		return(Pin);
 	return(null);
@@ -100,7 +100,7 @@ public static SecureString  GetIKeySoPIN()
 /// </summary>
 public static SecureString  GetIKeyUserPIN()
 {
-	userpinikeyForm dialog = new userpinikeyForm();
+	using userpinikeyForm dialog = new userpinikeyForm();
 	if (dialog.ShowDialog() == DialogResult.OK)
 		return(Pin);
 	return(null);
