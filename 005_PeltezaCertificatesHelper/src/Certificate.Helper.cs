@@ -531,10 +531,9 @@ namespace Pelteza.Certificates.Helper
                     {
                         try
                         {
-                            // This retry imports without Exportable, so a certificate obtained
-                            // here cannot have its private key exported, and
-                            // CertificateChangePassword's PFX export of it is refused.
-                            returnCert = new X509Certificate2(certificate, pass, X509KeyStorageFlags.DefaultKeySet);
+                            // Exportable as the first try, so that CertificateChangePassword can
+                            // export a certificate obtained here under the new password.
+                            returnCert = new X509Certificate2(certificate, pass, X509KeyStorageFlags.Exportable);
                         }
                         catch (Exception ex)
                         {
@@ -782,8 +781,8 @@ namespace Pelteza.Certificates.Helper
             if (NewCertificate != null) //if ChangePassword success
             {
                 // The result is Base64 of a new PFX under newPassword; the input string is left as
-                // it was. Export needs an exportable key, which only the first, Exportable import
-                // in CertificateImportPersonal gives.
+                // it was. Export needs an exportable key, which both imports in
+                // CertificateImportPersonal give.
                 return Convert.ToBase64String(NewCertificate.Export(X509ContentType.Pfx, newPassword));
             }
             else return null;

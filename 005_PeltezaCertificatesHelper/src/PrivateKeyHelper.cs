@@ -1,4 +1,5 @@
 using System;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
@@ -142,10 +143,11 @@ namespace Pelteza.Certificates.Helper
             
             WindowsIdentity myIdentity = WindowsIdentity.GetCurrent(); 
             string ownerIdentity = myIdentity.User.ToString();
-            // Builds <ApplicationData>\Microsoft\Crypto\RSA\<current user SID>\<container name>;
+            // Builds <ApplicationData>\Microsoft\Crypto\RSA\<current user SID>\<key file name>,
+            // the key file being named by the container's unique name, not by the container name;
             // only this per-user folder is looked at.
             string keyFullPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) 
-                + @"\Microsoft\Crypto\RSA\" + ownerIdentity + @"\" + containerName;
+                + @"\Microsoft\Crypto\RSA\" + ownerIdentity + @"\" + new CspKeyContainerInfo(new CspParameters { KeyContainerName = containerName }).UniqueKeyContainerName;
 
             // A failed delete, such as a locked file, is ignored; the caller is never told whether
             // anything was removed.
