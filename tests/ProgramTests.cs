@@ -59,6 +59,20 @@ namespace Pelteza.Tests
 			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miFileOpen")), null, new[] { path });
 			Assert.Equal("A note to keep", Editor(Window).Content);
 			Assert.EndsWith(" - note.txt", Window.Text);
+
+			// A byte-order mark is not part of the text.
+			File.WriteAllText(path, "A marked note", new System.Text.UTF8Encoding(true));
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miFileOpen")), null, new[] { path });
+			Assert.Equal("A marked note", Editor(Window).Content);
+
+			// A cancelled Open or Save As leaves the text changed, so closing still offers to save it.
+			Editor(Window).Content = "Not saved yet";
+			foreach (string item in new[] { "miFileOpen", "miFileSaveAs" })
+			{
+				TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, item)), null, new string[] { null });
+				Assert.Equal("Not saved yet", Editor(Window).Content);
+				Assert.True(Field<bool>(Window, "_changedContent"));
+			}
 		}
 
 		[Fact]

@@ -95,7 +95,8 @@ namespace Pelteza.Tests
 
 		/// <summary>
 		/// Runs action while a timer answers the dialogs it opens: each password dialog gets the
-		/// next entry in both fields and OK (null: Cancel), each file dialog the next file name;
+		/// next entry in both fields and OK (null: Cancel), each file dialog the next file name
+		/// (null: Cancel);
 		/// the form named accept its OK; message boxes get the button named button, or are closed.
 		/// </summary>
 		public static T Answer<T>(Func<T> action, string[] entries = null, string[] files = null, string accept = null, string button = null)
@@ -126,8 +127,10 @@ namespace Pelteza.Tests
 				foreach (Form form in forms.Where(f => f.GetType().Name == "DialogForm" && names.Count > 0))
 				{
 					List<Control> controls = All(form).ToList();
-					controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = names.Dequeue();
-					Button open = controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save");
+					string name = names.Dequeue();
+					if (name != null)
+						controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = name;
+					Button open = controls.OfType<Button>().First(b => name == null ? b.Text == "Cancel" : b.Text == "Open" || b.Text == "Save");
 					form.BeginInvoke(new Action(open.PerformClick));
 				}
 				foreach (passwordForm form in forms.OfType<passwordForm>())

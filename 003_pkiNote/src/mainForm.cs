@@ -1249,23 +1249,26 @@ namespace pkiNote
 
         private void miFileOpen_Click(object sender, EventArgs e)
         {
-            // LoadContentFromFile returns null on cancel or on error, and that null is assigned to
-            // Content.
-            textProtectionMonoControl.Content = LoadContentFromFile();
+            // LoadContentFromFile returns null on cancel or on error; the text and its flags then
+            // stay as they were.
+            string content = LoadContentFromFile();
+            if (content == null)
+                return;
+            textProtectionMonoControl.Content = content;
             _changedContent = false;
             _loadedContent = true;
         }
 
         private void miFileSave_Click(object sender, EventArgs e)
         {
-            SaveContentToFile(_fileName);
-            _changedContent = false;
+            if (SaveContentToFile(_fileName))
+                _changedContent = false;
         }
 
         private void miFileSaveAs_Click(object sender, EventArgs e)
         {
-            SaveContentToFile(null);
-            _changedContent = false;
+            if (SaveContentToFile(null))
+                _changedContent = false;
         }
 
         private void miFilePageSetup_Click(object sender, EventArgs e)
@@ -1722,7 +1725,7 @@ namespace pkiNote
             // not counted as a user change.
             if (_loadedContent)
                 _loadedContent = false;
-            else _changedContent = _textState.ContentChanged;
+            else _changedContent = textState.ContentChanged;
 
             _textState = textState;
 
@@ -1919,7 +1922,8 @@ namespace pkiNote
             _printText = e.HasMorePages ? printPageText : null;
         }
 
-        private void SaveContentToFile(string fileName)
+        // True when the text is saved, false on cancel or on error.
+        private bool SaveContentToFile(string fileName)
         {
             // A null or empty name opens the Save dialog. Cancelling returns before _fileName or
             // the title is touched.
@@ -1929,7 +1933,7 @@ namespace pkiNote
                 {
                     _fileName = saveFileDialog.FileName;
                 }
-                else return;
+                else return false;
             }
             else
             {
@@ -1942,8 +1946,10 @@ namespace pkiNote
                 // were.
                 if (!string.IsNullOrEmpty(textProtectionMonoControl.Content))
                 {
+                    // Written beside the file first, so that a failed write leaves the old file.
+                    File.WriteAllText(_fileName + ".tmp", textProtectionMonoControl.Content);
                     File.Delete(_fileName);
-                    File.WriteAllText(_fileName, textProtectionMonoControl.Content);
+                    File.Move(_fileName + ".tmp", _fileName);
                     Text = _baseTitle + " - " + Path.GetFileName(_fileName);
                 }
             }
@@ -1951,7 +1957,9 @@ namespace pkiNote
             {
                 UserMessage.ErrorMessage(ex.Message);
                 Text = _baseTitle;
+                return false;
             }
+            return true;
         }
 
         private string LoadContentFromFile()
@@ -1961,17 +1969,18 @@ namespace pkiNote
                 _fileName = openFileDialog.FileName;
                 try
                 {
-                    // The loaded flag and the title are set before reading. On an exception the
-                    // title is reset and null is returned, the same as on cancel.
+                    // The loaded flag and the title are set before reading. On an exception both
+                    // are reset and null is returned, the same as on cancel.
                     _loadedContent = true;
                     Text = _baseTitle + " - " + Path.GetFileName(_fileName);
-                    // The file is decoded as UTF-8 from its raw bytes. A leading byte-order mark
-                    // stays in the text as a U+FEFF character.
-                    return Encoding.UTF8.GetString(File.ReadAllBytes(_fileName));
+                    // The file is decoded as UTF-8. A leading byte-order mark is not part of the
+                    // text.
+                    return File.ReadAllText(_fileName, Encoding.UTF8);
                 }
                 catch (Exception ex)
                 {
                     UserMessage.ErrorMessage(ex.Message);
+                    _loadedContent = false;
                     Text = _baseTitle;
                 }
             }
