@@ -94,6 +94,13 @@ namespace Pelteza.Tests
 			Assert.Equal(Objects.TYPE.SIGNATURE, Host.Text.ContentType);
 			Assert.True(Host.Text.Verify);
 			Assert.True(Host.Editor.Verify());
+			// Verified while the output format is hexadecimal, the Base64 signature shows its signer.
+			TestHelpers.Errors.Clear();
+			Host.Editor.Format = (int)Mode.OUTPUTFORMAT.HEXADECIMAL;
+			TestHelpers.Answer(() => Host.Editor.VerifySignature());
+			Host.Editor.Format = (int)Mode.OUTPUTFORMAT.BASE64;
+			Assert.Empty(TestHelpers.Errors);
+			Assert.Single(Application.OpenForms.OfType<signatureForm>()).Close();
 
 			Host.Editor.Trash();
 			Assert.Equal(Objects.TYPE.PLAIN, Host.Text.ContentType);

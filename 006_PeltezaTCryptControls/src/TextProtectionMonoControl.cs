@@ -1619,14 +1619,12 @@ namespace Pelteza.TCrypt.Controls
 				// Expects exactly three colon-separated parts, "SIGN:serial:content", with the
 				// header compared case-insensitively. Any other shape returns null. The decoded
 				// bytes are not kept; malformed content throws here and reaches the caller as a
-				// verify error.
+				// verify error. The content is read in either form, as the verification reads it,
+				// whatever the output format.
 				if (words.Length == 3 && words[0].ToUpper() == "SIGN")
 				{
 					// Decode signature
-					if (format == Mode.OUTPUTFORMAT.HEXADECIMAL)
-						Convertor.HexToBytes(words[2]);
-					else
-						Convert.FromBase64String(words[2]);
+					Cryptography.Core.Decode(Regex.Replace(words[2], @"\s", ""));
 				}
 				else
 					return null; // not signature
