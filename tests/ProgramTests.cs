@@ -103,6 +103,13 @@ namespace Pelteza.Tests
 			FormClosingEventArgs closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
 			TestHelpers.Answer(() => Call(Window, "mainForm_FormClosing", null, closing), button: "No");
 			Assert.True(closing.Cancel);
+
+			// Yes to quit and to save a new changed text, then Cancel in the Save dialog, keeps it open too.
+			TestHelpers.Answer(() => Click(Field<ToolStripMenuItem>(Window, "miFileNew")), null, new string[] { null });
+			Editor(Window).Content = "Not saved at closing";
+			closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+			TestHelpers.Answer(() => Call(Window, "mainForm_FormClosing", null, closing), null, new string[] { null }, button: "Yes");
+			Assert.True(closing.Cancel);
 		}
 
 		[Fact]

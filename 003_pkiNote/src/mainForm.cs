@@ -1222,8 +1222,12 @@ namespace pkiNote
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 // With no file name yet, the Save dialog is shown. Otherwise the current file
-                // is overwritten.
-                SaveContentToFile(_fileName);
+                // is overwritten. A cancelled or failed save keeps the window and the text.
+                if (!SaveContentToFile(_fileName))
+                {
+                    e.Cancel = true;
+                    return;
+                }
             }
 
             // Settings and the certificate selections are saved on every close, whatever the
