@@ -1017,7 +1017,7 @@ namespace Pelteza.TCrypt.Controls
 				{
 					// The form receives null when neither store holds a certificate with the serial
 					// from the signature.
-					signatureForm signatureForm = new signatureForm(GetCertificateFromSignature(_signature, _format));
+					signatureForm signatureForm = new signatureForm(GetCertificateFromSignature(_signature));
 					signatureForm.Show();
 				}
 				else
@@ -1602,7 +1602,7 @@ namespace Pelteza.TCrypt.Controls
 		}
 
 		// Find the signer certificate by the serial number in the signature
-		private X509Certificate2 GetCertificateFromSignature(string signature, Mode.OUTPUTFORMAT format)
+		private X509Certificate2 GetCertificateFromSignature(string signature)
 		{
 			// Certificate
 			X509Certificate2 certificate = null;
@@ -1617,16 +1617,10 @@ namespace Pelteza.TCrypt.Controls
 				// Header:SERIAL:CONTENT
 				string[] words = signature.Split(':');
 				// Expects exactly three colon-separated parts, "SIGN:serial:content", with the
-				// header compared case-insensitively. Any other shape returns null. The decoded
-				// bytes are not kept; malformed content throws here and reaches the caller as a
-				// verify error. The content is read in either form, as the verification reads it,
-				// whatever the output format.
-				if (words.Length == 3 && words[0].ToUpper() == "SIGN")
-				{
-					// Decode signature
-					Cryptography.Core.Decode(Regex.Replace(words[2], @"\s", ""));
-				}
-				else
+				// header compared case-insensitively. Any other shape returns null. The content
+				// is not read here: the verification that runs before this lookup has decoded it,
+				// in either form.
+				if (words.Length != 3 || words[0].ToUpper() != "SIGN")
 					return null; // not signature
 
 				// Search certificates by serial number, first search in AddressBook second in Personal Store
