@@ -60,7 +60,7 @@ namespace Pelteza.TCrypt.Controls
     /// </summary>
     public static void SendSessionKeysStateMessage(SessionKeysState state)
     {
-      (SessionKeysStateMessage as SessionStateStateMessageEventHandler)?.Invoke(state);
+      SessionKeysStateMessage?.Invoke(state);
     }
 
     /// <summary>
@@ -68,12 +68,12 @@ namespace Pelteza.TCrypt.Controls
     /// </summary>
     public static void SendSessionKeysImportMessage(string sessionKeys)
     {
-      (SessionKeysImportMessage as SessionKeysImportMessageEventHandler)?.Invoke(sessionKeys);
+      SessionKeysImportMessage?.Invoke(sessionKeys);
     }
 
     public static void SendSessionKeysExportMessage(string sessionKeys)
     {
-      (SessionKeysExportMessage as SessionKeysExportMessageEventHandler)?.Invoke(sessionKeys);
+      SessionKeysExportMessage?.Invoke(sessionKeys);
     }
     #endregion Send
 
