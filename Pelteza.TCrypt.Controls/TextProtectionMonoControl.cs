@@ -791,30 +791,30 @@ namespace Pelteza.TCrypt.Controls
 				// the buttons. A key type other than PASSWORD or CERTIFICATE leaves the encrypt and
 				// decrypt flags as they were.
 				_textState.Encrypt = tsbtEncrypt.Enabled = cmiEncrypt.Enabled = (!String.IsNullOrEmpty(_plaintext)
-					&& _encryptPassword != null && _encryptPassword.Length > 0) ? true : false;
+					&& _encryptPassword != null && _encryptPassword.Length > 0);
 
 				_textState.Decrypt = tsbtDecrypt.Enabled = cmiDecrypt.Enabled = (!String.IsNullOrEmpty(_ciphertext)
-					&& _decryptPassword != null && _decryptPassword.Length > 0) ? true : false;
+					&& _decryptPassword != null && _decryptPassword.Length > 0);
 			}
 			else if (type == Mode.KEYTYPE.CERTIFICATE)
 			{
 				// Needs both a key of nonzero length and at least one recipient certificate.
 				_textState.Encrypt = tsbtEncrypt.Enabled = cmiEncrypt.Enabled = (!String.IsNullOrEmpty(_plaintext) 
-					&& _encryptKey != null && _encryptKey.Length > 0 && _encryptCertificates != null && _encryptCertificates.Count > 0) ? true : false;
+					&& _encryptKey != null && _encryptKey.Length > 0 && _encryptCertificates != null && _encryptCertificates.Count > 0);
 
 				// This check runs on every refresh in CERTIFICATE mode, and that includes each keystroke
 				// in the plain view.
 				_textState.Decrypt = tsbtDecrypt.Enabled = cmiDecrypt.Enabled = (!String.IsNullOrEmpty(_ciphertext)
-					&& !String.IsNullOrEmpty(_sessionKeys) && Cryptography.Core.IsCanDecryptSessionKey(_sessionKeys)) ? true : false;
+					&& !String.IsNullOrEmpty(_sessionKeys) && Cryptography.Core.IsCanDecryptSessionKey(_sessionKeys));
 			}
 
 			// Signing needs only plaintext and a certificate. Verifying needs plaintext and a
 			// signature.
 			_textState.Sign = tsbtSign.Enabled = cmiSign.Enabled = (!String.IsNullOrEmpty(_plaintext) &&
-				_signCertificate != null) ? true : false;
+				_signCertificate != null);
 
 			_textState.Verify = tsbtVerify.Enabled = cmiVerify.Enabled = (!String.IsNullOrEmpty(_plaintext) &&
-				!String.IsNullOrEmpty(_signature)) ? true : false;
+				!String.IsNullOrEmpty(_signature));
 
 			tsbtImportKey.Enabled = !String.IsNullOrEmpty(_sessionKeys);
 			tsbtImportCertificate.Enabled = !String.IsNullOrEmpty(_certificate);
@@ -822,9 +822,9 @@ namespace Pelteza.TCrypt.Controls
 			// Clear and Font are enabled by a selection, just like Cut, Copy and Delete.
 			tsbtCut.Enabled = tsbtCopy.Enabled = tsbtClear.Enabled = tsbtFontSize.Enabled
 				= cmiCut.Enabled = cmiCopy.Enabled = cmiDelete.Enabled = 
-				(!String.IsNullOrEmpty(tbText.SelectedText)) ? true : false;
+				!String.IsNullOrEmpty(tbText.SelectedText);
 
-			cmiSelectAll.Enabled =  (!String.IsNullOrEmpty(tbText.Text)) ? true : false;
+			cmiSelectAll.Enabled =  !String.IsNullOrEmpty(tbText.Text);
 
 			// Do content view
 			btPlain.Image = (!String.IsNullOrEmpty(_plaintext)) ? imlistView.Images[Resources.IMAGE_PLAIN_ON] : 
@@ -848,13 +848,13 @@ namespace Pelteza.TCrypt.Controls
 			_dragType = DRAGDROP.DRAGTYPE.UNKNOWN;
 
 			_textState.Content = tbText.Text;
-			_textState.ContentSelected = (!String.IsNullOrEmpty(tbText.SelectedText)) ? true : false;
+			_textState.ContentSelected = !String.IsNullOrEmpty(tbText.SelectedText);
 			_textState.ContentType = _contentType;
 			// Counted from the text, since Mono counts the lines of GetLineFromCharIndex from 1.
 			string beforeCaret = tbText.Text.Substring(0, tbText.SelectionStart);
 			_textState.Line = beforeCaret.Split('\n').Length;
 			_textState.Column = beforeCaret.Length - beforeCaret.LastIndexOf('\n');
-			_textState.Email = (KeyType == Mode.KEYTYPE.CERTIFICATE) ? true : false;
+			_textState.Email = KeyType == Mode.KEYTYPE.CERTIFICATE;
 			_textState.Import = !String.IsNullOrEmpty(_certificate);
 
 			TextMessages.SendTextProtectionStateMessage(_textState);
@@ -1255,7 +1255,6 @@ namespace Pelteza.TCrypt.Controls
 			{
 				// Error in email text file
 				UserMessage.ErrorMessage(Resources.MSG_ERROR_NOBODYTEXT + Resources.EMAIL_CIPHER_BODYTEXT + "  " + msg.Message);
-				map = null;
 				return;
 			}
 
@@ -1304,7 +1303,6 @@ namespace Pelteza.TCrypt.Controls
 			{
 				// Error in email text file
 				UserMessage.ErrorMessage(Resources.MSG_ERROR_NOBODYTEXT + Resources.EMAIL_SIGN_BODYTEXT + "  " + msg.Message);
-				map = null;
 				return;
 			}
 
@@ -1569,24 +1567,24 @@ namespace Pelteza.TCrypt.Controls
 				// Classification is by case-sensitive prefix only. Any text that begins with one
 				// of these words goes into that store, even plain prose. A null or empty text
 				// changes nothing and does not refresh.
-				if (text.StartsWith("CIPHER", StringComparison.Ordinal))
+				if (text.StartsWith(Markers.CIPHER, StringComparison.Ordinal))
 				{
 					_contentType = Objects.TYPE.CIPHER;
 					_ciphertext = text;
 				}
-				else if (text.StartsWith("CERT", StringComparison.Ordinal))
+				else if (text.StartsWith(Markers.CERTIFICATE, StringComparison.Ordinal))
 				{
 					_contentType = Objects.TYPE.CERTIFICATE;
 					_certificate = text;
 					TcryptMessages.SendCertificateImportMessage(_certificate);
 				}
-				else if (text.StartsWith("ENKEY", StringComparison.Ordinal))
+				else if (text.StartsWith(Markers.SESSIONKEYS, StringComparison.Ordinal))
 				{
 					_contentType = Objects.TYPE.ENKEYS;
 					_sessionKeys = text;
 					SessionKeysMessages.SendSessionKeysImportMessage(_sessionKeys);
 				}
-				else if (text.StartsWith("SIGN", StringComparison.Ordinal))
+				else if (text.StartsWith(Markers.SIGNATURE, StringComparison.Ordinal))
 				{
 					_contentType = Objects.TYPE.SIGNATURE;
 					_signature = text;
@@ -1620,7 +1618,7 @@ namespace Pelteza.TCrypt.Controls
 				// header compared case-insensitively. Any other shape returns null. The content
 				// is not read here: the verification that runs before this lookup has decoded it,
 				// in either form.
-				if (words.Length != 3 || words[0].ToUpper() != "SIGN")
+				if (words.Length != 3 || words[0].ToUpper() != Markers.SIGNATURE)
 					return null; // not signature
 
 				// Search certificates by serial number, first search in AddressBook second in Personal Store
@@ -1631,10 +1629,6 @@ namespace Pelteza.TCrypt.Controls
 				if (certificate == null)
 					certificate = StoreHelper.StoreGetPersonalBySerial(words[1]);
 
-				if (certificate == null)
-					return null; // No certificate
-
-				// Return
 				return certificate;
 			}
 			catch (Exception msg)

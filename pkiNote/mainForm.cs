@@ -2010,7 +2010,7 @@ namespace pkiNote
         {
             // All the controls get the same output type index, so text, keys and exported
             // certificates share one format.
-            textProtectionMonoControl.Format = certificatesListControl.Format = certificatesListControl.Format = keyExchangeControl.Format = _st.outputType;
+            textProtectionMonoControl.Format = certificatesListControl.Format = keyExchangeControl.Format = _st.outputType;
 
             // A LineSize of 0 is passed when line breaking is off. Otherwise the stored line
             // length is used.
