@@ -42,14 +42,14 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = SubjectParts(certificate);
-            foreach (string aa in mycert)
+            string[] subjectParts = SubjectParts(certificate);
+            foreach (string part in subjectParts)
             {
-                if (aa.StartsWith("CN="))
+                if (part.StartsWith("CN="))
                 {
                     // The trimmed segment after CN=, wherever it stands: "CN=Test User" gives
                     // "Test User". The first segment starting with CN= wins; null when none does.
-                    ownerName = aa.Substring(3);
+                    ownerName = part.Substring(3);
                     break;
                 }
             }
@@ -59,7 +59,7 @@ namespace Pelteza.Certificates.Helper
         // The comma-separated parts of the subject name, each without the spaces around it
         private static string[] SubjectParts(X509Certificate2 certificate)
         {
-            return Array.ConvertAll((certificate.SubjectName.Name).Split(new char[] { ',' }), part => part.Trim());
+            return Array.ConvertAll(certificate.SubjectName.Name.Split(','), part => part.Trim());
         }
 
         /// <summary>
@@ -80,13 +80,13 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = SubjectParts(certificate);
+            string[] subjectParts = SubjectParts(certificate);
             // move to email;
-            foreach (string aa in mycert)
+            foreach (string part in subjectParts)
             {
-                if (aa.StartsWith("E="))
+                if (part.StartsWith("E="))
                 {
-                    ownerEmail = aa.Substring(2);
+                    ownerEmail = part.Substring(2);
                     break;
                 }
             }
@@ -114,22 +114,22 @@ namespace Pelteza.Certificates.Helper
                 // return certificate not exist exception
                 throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
             }
-            string[] mycert = SubjectParts(certificate);
-            foreach (string aa in mycert)
+            string[] subjectParts = SubjectParts(certificate);
+            foreach (string part in subjectParts)
             {
                 // Same slicing as the e-mail: "L=Paris" gives "Paris". All three tests run on
                 // every segment, and a later match overwrites an earlier one.
-                if (aa.StartsWith("L="))
+                if (part.StartsWith("L="))
                 {
-                    local = aa.Substring(2);
+                    local = part.Substring(2);
                 }
-                if (aa.StartsWith("S="))
+                if (part.StartsWith("S="))
                 {
-                    province = aa.Substring(2);
+                    province = part.Substring(2);
                 }
-                if (aa.StartsWith("C="))
+                if (part.StartsWith("C="))
                 {
-                    country = aa.Substring(2);
+                    country = part.Substring(2);
                 }
             }
 
