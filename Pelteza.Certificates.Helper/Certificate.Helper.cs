@@ -40,7 +40,7 @@ namespace Pelteza.Certificates.Helper
             if (certificate == null)
             {
                 // return certificate not exist exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
             string[] subjectParts = SubjectParts(certificate);
             foreach (string part in subjectParts)
@@ -78,7 +78,7 @@ namespace Pelteza.Certificates.Helper
             if (certificate == null)
             {
                 // return certificate not exist exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
             string[] subjectParts = SubjectParts(certificate);
             // move to email;
@@ -112,7 +112,7 @@ namespace Pelteza.Certificates.Helper
             if (certificate == null)
             {
                 // return certificate not exist exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
             string[] subjectParts = SubjectParts(certificate);
             foreach (string part in subjectParts)
@@ -153,7 +153,7 @@ namespace Pelteza.Certificates.Helper
             if (certificate == null)
             {
                 // return certificate not exist exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
             // The issuer's common name: "C=US, O=Org, CN=Root CA" gives "Root CA".
             return certificate.GetNameInfo(X509NameType.SimpleName, true);
@@ -175,7 +175,7 @@ namespace Pelteza.Certificates.Helper
             if (certificate == null)
             {
                 // return certificate not exist exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
 
             // Searching key usage
@@ -211,7 +211,7 @@ namespace Pelteza.Certificates.Helper
             if (certificate == null)
             {
                 // return certificate not exist exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
 
             // Opens a modal dialog, so this needs an interactive desktop session and blocks until
@@ -235,7 +235,7 @@ namespace Pelteza.Certificates.Helper
             if (certificate == null)
             {
                 // return certificate not exist exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
             // Only the presence of a private key is tested, not whether its usage permits
             // decryption.
@@ -265,24 +265,24 @@ namespace Pelteza.Certificates.Helper
             if (string.IsNullOrEmpty(fileName))
             {
                 // return filename empty exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_FILENAME_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_FILENAME_EMPTY);
             }
 
             // check file exits or not?
             if (!File.Exists(fileName))
             {
                 // return file not exist exception
-                throw new ArgumentNullException(string.Format(Certificates.Helper.Resources.ERROR_FILE_NOTEXIST, fileName));
+                throw new ArgumentNullException(string.Format(Resources.ERROR_FILE_NOTEXIST, fileName));
             }
 
             // check file: isPersonal or isOther
-            isPersonalCert = (System.IO.Path.GetExtension(fileName).ToUpper() == ("." + Certificates.Helper.Resources.CERTFILE_EXT_PFX).ToUpper());
-            isOtherCert = (System.IO.Path.GetExtension(fileName).ToUpper() == ("." + Certificates.Helper.Resources.CERTFILE_EXT_CER).ToUpper());
+            isPersonalCert = (System.IO.Path.GetExtension(fileName).ToUpper() == ("." + Resources.CERTFILE_EXT_PFX).ToUpper());
+            isOtherCert = (System.IO.Path.GetExtension(fileName).ToUpper() == ("." + Resources.CERTFILE_EXT_CER).ToUpper());
             // Extensions are compared case-insensitively with the resource values; a file that is
             // neither PFX nor CER returns null without any error.
             if (isPersonalCert)
             {
-                SecureString pass = Password.GetPassword(Certificates.Helper.Resources.PSV_TITLE, Certificates.Helper.Resources.PSW_NAME, 1, 256);
+                SecureString pass = Password.GetPassword(Resources.PSV_TITLE, Resources.PSW_NAME, 1, 256);
                 // An empty password or Cancel (null) ends the PFX branch with a null result and no
                 // message.
                 if (pass != null && pass.Length > 0)
@@ -291,12 +291,12 @@ namespace Pelteza.Certificates.Helper
                     {
                         // The constructor, since Mono's certificates are immutable and Import throws.
                         cert = new X509Certificate2(fileName, pass, X509KeyStorageFlags.Exportable);
-                        TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Certificates.Helper.Resources.LOG_INFO_IMPORT_PERSONAL, GetCertificateOwnerName(cert), cert.SerialNumber, fileName));
+                        TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Resources.LOG_INFO_IMPORT_PERSONAL, GetCertificateOwnerName(cert), cert.SerialNumber, fileName));
                     }
                     catch (Exception ex)
                     {
                         // return error import pfx
-                        throw new Exception(Certificates.Helper.Resources.ERROR_CERT_FROM_PFX + ex.Message);
+                        throw new Exception(Resources.ERROR_CERT_FROM_PFX + ex.Message);
                     }
                 }
             }
@@ -307,12 +307,12 @@ namespace Pelteza.Certificates.Helper
                 try
                 {
                     cert = new X509Certificate2(fileName);
-                    TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Certificates.Helper.Resources.LOG_INFO_IMPORT_OTHER, GetCertificateOwnerName(cert), cert.SerialNumber, fileName));
+                    TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Resources.LOG_INFO_IMPORT_OTHER, GetCertificateOwnerName(cert), cert.SerialNumber, fileName));
                 }
                 catch (Exception ex)
                 {
                     // return error import cer
-                    UserMessage.ErrorMessage(Certificates.Helper.Resources.ERROR_CERT_FROM_CER + ex.Message );
+                    UserMessage.ErrorMessage(Resources.ERROR_CERT_FROM_CER + ex.Message );
                 }
             }
             return cert;
@@ -335,7 +335,7 @@ namespace Pelteza.Certificates.Helper
             if ((fileNames == null) || (fileNames.Length == 0))
             {
                 // return empty file list exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_FILELIST_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_FILELIST_EMPTY);
             }
             // The first file that throws ends the loop with an exception; certificates already
             // read are not returned.
@@ -350,7 +350,7 @@ namespace Pelteza.Certificates.Helper
                 }
                 catch (Exception ex)
                 {
-                    throw new Exception(string.Format(Certificates.Helper.Resources.ERROR_CERT_FROM_FILE, System.IO.Path.GetFileName(fileName), fileName, ex.Message));
+                    throw new Exception(string.Format(Resources.ERROR_CERT_FROM_FILE, System.IO.Path.GetFileName(fileName), fileName, ex.Message));
                 }
             }
             return returnCerts;
@@ -374,7 +374,7 @@ namespace Pelteza.Certificates.Helper
             if (string.IsNullOrEmpty(certificate))
             {
                 // return empty certificate exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
 
             // FromBase64String
@@ -387,7 +387,7 @@ namespace Pelteza.Certificates.Helper
             catch (Exception ex)
             {
                 // return FromBase64String exception
-                throw new Exception(Certificates.Helper.Resources.ERROR_FROM_BASE64 + ex.Message);
+                throw new Exception(Resources.ERROR_FROM_BASE64 + ex.Message);
             }
 
             // Import certificate
@@ -415,7 +415,7 @@ namespace Pelteza.Certificates.Helper
             if ((certificate == null) || (certificate.Length == 0))
             {
                 // return empty certificate exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
 
             // Import certificate
@@ -429,7 +429,7 @@ namespace Pelteza.Certificates.Helper
             catch
             {
                 // return import certificate exception
-                throw new Exception(Certificates.Helper.Resources.ERROR_CERT_IMPORT);
+                throw new Exception(Resources.ERROR_CERT_IMPORT);
             }
             return returnCert;
         }
@@ -455,7 +455,7 @@ namespace Pelteza.Certificates.Helper
             if (string.IsNullOrEmpty(certificate))
             {
                 // return empty certificate exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
 
             // FromBase64String
@@ -468,7 +468,7 @@ namespace Pelteza.Certificates.Helper
             catch (Exception ex)
             {
                 // return FromBase64String exception
-                throw new Exception(Certificates.Helper.Resources.ERROR_FROM_BASE64 + ex.Message);
+                throw new Exception(Resources.ERROR_FROM_BASE64 + ex.Message);
             }
 
             // Import certificate
@@ -499,14 +499,14 @@ namespace Pelteza.Certificates.Helper
             if ((certificate == null) || (certificate.Length == 0))
             {
                 // return empty certificate exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
 
             // Null is rejected, but an empty SecureString passes and is tried as the password.
             if (password == null)
             {
                 // return empty password exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_PASSWORD_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_PASSWORD_EMPTY);
             }
             
             // Import certificate
@@ -524,7 +524,7 @@ namespace Pelteza.Certificates.Helper
                 catch { }
                 if (returnCert == null)
                 {
-                    SecureString pass = Password.GetPassword(Certificates.Helper.Resources.PSV_TITLE, Certificates.Helper.Resources.PSW_NAME, 1, 256);
+                    SecureString pass = Password.GetPassword(Resources.PSV_TITLE, Resources.PSW_NAME, 1, 256);
                     // An empty entry or Cancel leaves returnCert null, which the caller receives
                     // as null rather than as an exception.
                     if (pass != null && pass.Length > 0)
@@ -538,14 +538,14 @@ namespace Pelteza.Certificates.Helper
                         catch (Exception ex)
                         {
                             // return error import pfx
-                            UserMessage.ErrorMessage(Certificates.Helper.Resources.ERROR_CERT_FROM_PFX + ex.Message);
+                            UserMessage.ErrorMessage(Resources.ERROR_CERT_FROM_PFX + ex.Message);
                         }
                     }
                 }
 
             } catch {
                 // return import certificate exception
-                throw new Exception(Certificates.Helper.Resources.ERROR_CERT_IMPORT);
+                throw new Exception(Resources.ERROR_CERT_IMPORT);
             }
             return returnCert;
          
@@ -567,7 +567,7 @@ namespace Pelteza.Certificates.Helper
             if (string.IsNullOrEmpty(url))
             {
                 // return empty url exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_URL_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_URL_EMPTY);
             }
 
             // Create url
@@ -582,7 +582,7 @@ namespace Pelteza.Certificates.Helper
             catch(Exception ex)
             {
                 // return url error exception
-                throw new Exception(Certificates.Helper.Resources.MSG_ERROR_URL + ex.Message);
+                throw new Exception(Resources.MSG_ERROR_URL + ex.Message);
             }
         }
 
@@ -602,7 +602,7 @@ namespace Pelteza.Certificates.Helper
             if (url == null || string.IsNullOrEmpty(url.ToString()) )
             {
                 // return empty url exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_URI_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_URI_EMPTY);
             }
 
             // DownloadFile overwrites any earlier file of the same name in the temp folder.
@@ -627,19 +627,19 @@ namespace Pelteza.Certificates.Helper
                 {
                     // The downloaded file is not removed after import and stays in the temp
                     // folder.
-                    TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Certificates.Helper.Resources.LOG_INFO_DOWNLOAD, url));
+                    TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Resources.LOG_INFO_DOWNLOAD, url));
                     return CertificateImportFromFile(fullFileName);
                 }
                 else
                 {
                     //return not download certificate exception
-                    throw new Exception(Certificates.Helper.Resources.MSG_ERROR_DOWNLOADCERTIFICATE);
+                    throw new Exception(Resources.MSG_ERROR_DOWNLOADCERTIFICATE);
                 }
             }
             catch (Exception ex)
             {
                 // return url error exception
-                throw new Exception(Certificates.Helper.Resources.MSG_ERROR_URL + ex.Message);
+                throw new Exception(Resources.MSG_ERROR_URL + ex.Message);
             }
         }
 
@@ -660,7 +660,7 @@ namespace Pelteza.Certificates.Helper
             if ((myCerts == null) || (myCerts.Count == 0))
             {
                 // return send certificate fail
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CER_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CER_EMPTY);
             }
             string s_To = "";
             string s_Content = "";
@@ -668,7 +668,7 @@ namespace Pelteza.Certificates.Helper
             Pelteza.MAPI.Helper.MAPI mapiOut = new Pelteza.MAPI.Helper.MAPI();
 
             // add content
-            s_Content = Certificates.Helper.Resources.SendCertificates;
+            s_Content = Resources.SendCertificates;
 
             try
             {
@@ -690,7 +690,7 @@ namespace Pelteza.Certificates.Helper
                     // The temp file is named after the owner: owner "A/B" gives "A_B.cer". Two
                     // certificates with the same owner share a path, and the later write replaces
                     // the earlier file.
-                    string fullfilename = System.IO.Path.Combine(System.IO.Path.GetTempPath(), ToFileName(name)) + "." + Certificates.Helper.Resources.CERTFILE_EXT_CER;
+                    string fullfilename = System.IO.Path.Combine(System.IO.Path.GetTempPath(), ToFileName(name)) + "." + Resources.CERTFILE_EXT_CER;
                     if (File.Exists(fullfilename))
                     {
                         File.Delete(fullfilename);
@@ -703,15 +703,15 @@ namespace Pelteza.Certificates.Helper
                         // Each attachment is logged as sent before SendMailPopup runs.
                         mapiOut.AddAttachment(fullfilename);
                         // SendLog
-                        TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Certificates.Helper.Resources.LOG_INFO_EMAIL, name, s_To, item.SerialNumber));
+                        TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, string.Format(Resources.LOG_INFO_EMAIL, name, s_To, item.SerialNumber));
                     }
                     
                 }
-                mapiOut.SendMailPopup(Certificates.Helper.Resources.EMAIL_CERTS_TITLE, s_Content);
+                mapiOut.SendMailPopup(Resources.EMAIL_CERTS_TITLE, s_Content);
             }
             catch (Exception ex)
             {
-                throw new Exception(Certificates.Helper.Resources.ERROR_CERTS_EMAIL + ex.Message);
+                throw new Exception(Resources.ERROR_CERTS_EMAIL + ex.Message);
             }
         }
 
@@ -753,19 +753,19 @@ namespace Pelteza.Certificates.Helper
             if (string.IsNullOrEmpty(certificate))
             {
                 // return empty password exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_CERT_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_CERT_EMPTY);
             }
             // Both passwords must be non-empty here, though CertificateImportPersonal would accept
             // an empty one; an empty, non-null password also raises ArgumentNullException.
             if ((oldPassword == null) || (oldPassword.Length == 0))
             {
                 // return empty password exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_PASSWORD_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_PASSWORD_EMPTY);
             }
             if ((newPassword == null) || (newPassword.Length == 0))
             {
                 // return empty password exception
-                throw new ArgumentNullException(Certificates.Helper.Resources.ERROR_PASSWORD_EMPTY);
+                throw new ArgumentNullException(Resources.ERROR_PASSWORD_EMPTY);
             }
             // Import Certificate to NEW certificate.
             X509Certificate2 NewCertificate = CertificateImportPersonal(certificate, oldPassword);
@@ -775,7 +775,7 @@ namespace Pelteza.Certificates.Helper
             if (NewCertificate != null && !NewCertificate.HasPrivateKey)
             {
                 // return no secret key exception
-                throw new Exception(string.Format(Certificates.Helper.Resources.ERROR_NOT_SECRETKEY, NewCertificate.SerialNumber));
+                throw new Exception(string.Format(Resources.ERROR_NOT_SECRETKEY, NewCertificate.SerialNumber));
             }
             // Export Certificate from NEW certificate with new password and return new String
             if (NewCertificate != null) //if ChangePassword success
