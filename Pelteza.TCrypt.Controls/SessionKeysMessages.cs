@@ -28,7 +28,7 @@ namespace Pelteza.TCrypt.Controls
   {
     #region Delegates
 
-    public delegate void SessionStateStateMessageEventHandler(SessionKeysState state);
+    public delegate void SessionKeysStateMessageEventHandler(SessionKeysState state);
     public delegate void SessionKeysImportMessageEventHandler(string sessionKeys);
     public delegate void SessionKeysExportMessageEventHandler(string sessionKeys);
     #endregion Delegates
@@ -38,7 +38,7 @@ namespace Pelteza.TCrypt.Controls
     /// <summary>
     /// Static events hold their subscribers until those subscribers unsubscribe.
     /// </summary>
-    public static event SessionStateStateMessageEventHandler SessionKeysStateMessage;
+    public static event SessionKeysStateMessageEventHandler SessionKeysStateMessage;
     public static event SessionKeysImportMessageEventHandler SessionKeysImportMessage;
     public static event SessionKeysExportMessageEventHandler SessionKeysExportMessage;
 
