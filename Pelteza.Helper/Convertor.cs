@@ -34,8 +34,7 @@ namespace Pelteza.Helper
             while (strInput.Length > i+1)
             {
                 //Deal with 2 char into byte
-                Int64 tmp = Convert.ToInt32(strInput.Substring(i, 2), 16);
-                bytes[j] = Convert.ToByte(tmp);
+                bytes[j] = Convert.ToByte(strInput.Substring(i, 2), 16);
 
                 i = i + 2;
                 j++;
@@ -59,8 +58,7 @@ namespace Pelteza.Helper
             for (int i = 0; (i <= bytesInput.GetUpperBound(0)); i++)
             {
                 // Each byte becomes two uppercase hex digits, e.g. 10 gives "0A" after padding.
-                int iValue = int.Parse(bytesInput[i].ToString());
-                strRet = strRet + iValue.ToString("X").PadLeft(2, '0');
+                strRet = strRet + bytesInput[i].ToString("X2");
             }
             return strRet;
         }

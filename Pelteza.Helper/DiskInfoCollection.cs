@@ -202,7 +202,6 @@ namespace Pelteza.Helper
                                         pd.Name == "TracksPerCylinder"                                        
                                     )
                                     {
-                                        string str = pd.Value.ToString();
                                         retVal.Id += pd.Value.ToString();
                                     }
 

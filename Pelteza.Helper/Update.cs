@@ -63,13 +63,6 @@ namespace Pelteza.Helper
 			}
 			catch
 			{}
-			finally
-			{
-				if (doc != null)
-				{
-					doc = null;
-				}
-			}
 			
 			Version currentVersion = Assembly.GetExecutingAssembly().GetName().Version;			
 
@@ -105,7 +98,7 @@ namespace Pelteza.Helper
 					arguments.Append("\"");
 					arguments.Append(StripQuotes(appUrl));
 					arguments.Append("\"");
-					startInfo.Arguments = string.Format("{0}", arguments);
+					startInfo.Arguments = arguments.ToString();
 					startInfo.UseShellExecute = false;
 					Process.Start(startInfo);
 					TcryptMessages.SendLogMessage(Log.LOGMSG.INFO, Resources.LOG_INFO_UPDATE_DOWNLOAD);
