@@ -1951,9 +1951,10 @@ namespace pkiNote
                 if (!string.IsNullOrEmpty(textProtectionMonoControl.Content))
                 {
                     // Written beside the file first, so that a failed write leaves the old file.
-                    File.WriteAllText(_fileName + ".tmp", textProtectionMonoControl.Content);
+                    string temporaryName = _fileName + ".tmp";
+                    File.WriteAllText(temporaryName, textProtectionMonoControl.Content);
                     File.Delete(_fileName);
-                    File.Move(_fileName + ".tmp", _fileName);
+                    File.Move(temporaryName, _fileName);
                     Text = _baseTitle + " - " + Path.GetFileName(_fileName);
                 }
             }
